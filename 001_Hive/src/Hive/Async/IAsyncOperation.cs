@@ -1,0 +1,10 @@
+/*
+ * Operation contract that reports completion only through IsComplete.
+ */
+namespace Hive.Async
+{
+    public interface IAsyncOperation
+    {
+        bool IsComplete();
+    }
+} // namespace Hive.Async

@@ -1,0 +1,8 @@
+namespace Hive.Validation {
+    using System;
+
+    public class ValidationException : Exception {
+        public ValidationException() {
+        }
+    }
+}

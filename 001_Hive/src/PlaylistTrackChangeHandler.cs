@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback signature for a playlist track change.
+/// </summary>
+public delegate void PlaylistTrackChangeHandler ();
