@@ -59,12 +59,12 @@ public class BackMeshes : Tween.TweenTarget
             MoveTime = _moveTime;
 
             _started.Fill(i => _target[i]);
-            _target.Fill(i => _source[i].Translate(Help.Random.Next(-MoveSize, MoveSize), Help.Random.Next(-MoveSize, MoveSize)));
+            _target.Fill(i => _source[i].Translate(Help.Random.Next(-MoveSize, MoveSize), Help.Random.Next(-MoveSize, MoveSize), 0));
         }
         else
         {
             for (int i = 0; i < _meshes.Count; ++i)
-                _meshes[i].transform.localPosition = Vector3.Lerp(_started[i], _target[i], Cubic.EaseInOut(_progress / MoveTime));
+                _meshes[i].transform.localPosition = Vector3.Lerp(_started[i], _target[i], Cubic.EaseInOut(_progress, 0, 1, MoveTime));
         }
 
         _progress += Time.deltaTime;

@@ -3,9 +3,6 @@
  */
 using UnityEngine;
 
-using Go = Tween.Go;
-using Ease = Tween.Ease;
-
 public class SubscribeButton : ScaleButton {
     private void Start () {
     }

@@ -1,7 +1,6 @@
 /*
- * Callback signature that receives a RootObject from Hive.FastNavigation.
+ * Callback signature that receives a RootObject.
  */
-using Hive.FastNavigation;
 
 namespace Hive
 {

@@ -1,3 +1,4 @@
+using Hive;
 using Hive.IO.StorageFiles;
 using PolyArtbook.Serialization;
 using System;

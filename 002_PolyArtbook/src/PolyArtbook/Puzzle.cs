@@ -43,7 +43,7 @@ namespace PolyArtbook
                 return Vector2.zero;
             }
 			idx = Help.Clamp(idx - 1, 0, _incenters.Count - 1);
-            return Help.Translate(_incenters [idx] * transform.lossyScale, transform.position);
+            return Help.Translate(_incenters [idx] * transform.lossyScale, (Vector2)transform.position);
 		}
 
         private float _waveProgress

@@ -35,7 +35,7 @@ namespace PolyArtbook
 
             var polygon = _gameplay.Belt.Polygons[0];
             
-            FingerMotion(_finger1, polygon.transform.position + polygonElevation, _gameplay.Puzzle.GetWorldIncenter(polygon.Idx) + polygonElevation, Space.World);
+            FingerMotion(_finger1, polygon.transform.position + polygonElevation, (Vector3)_gameplay.Puzzle.GetWorldIncenter(polygon.Idx) + polygonElevation, Space.World);
 
             HideFinger(_finger2);
         }

@@ -21,7 +21,7 @@ namespace Hive.Helpers
             return instance.GetComponent<T>();
         }
 
-        public static T Instantiate<T>(Component prefab, GameObject parent, bool setLayer = true) where T : Component
+        public static T Instantiate<T>(this Component prefab, GameObject parent, bool setLayer = true) where T : Component
         {
             if (prefab == null)
                 return null;

@@ -127,7 +127,7 @@ namespace Hive.Media
 
         private string GetDefaultPath()
         {
-            return System.IO.Path.Combine(Application.persistentDataPath, "vcr_temp.mp4");
+            return System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "vcr_temp.mp4");
         }
 
         /// <summary>

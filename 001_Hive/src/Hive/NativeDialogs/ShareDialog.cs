@@ -124,7 +124,7 @@ namespace Hive.NativeDialogs {
 
 			var r = Instance.ShareImageToInstagramImpl(texture);
 			if (!r && openAppStore) {
-				Application.OpenURL(AppProfile.Instance.GetApplicationPageUrl(AppUrlType.PlatformDefault, "389801252"));
+				UnityEngine.Application.OpenURL(AppProfile.Instance.GetApplicationPageUrl(AppUrlType.PlatformDefault, "389801252"));
 			}
 			return r;
 		}
@@ -141,7 +141,7 @@ namespace Hive.NativeDialogs {
 
 			var r = Instance.ShareAssetToInstagramImpl(assetId);
 			if (!r && openAppStore) {
-				Application.OpenURL(AppProfile.Instance.GetApplicationPageUrl(AppUrlType.PlatformDefault, "389801252"));
+				UnityEngine.Application.OpenURL(AppProfile.Instance.GetApplicationPageUrl(AppUrlType.PlatformDefault, "389801252"));
 			}
 			return r;
 		}

@@ -355,7 +355,7 @@ namespace Hive.PellaVik
 				{
 					InitializeAds();
 				}
-				if(Application.internetReachability != NetworkReachability.NotReachable && !isVideoShowing && adPriority != null)
+				if(UnityEngine.Application.internetReachability != NetworkReachability.NotReachable && !isVideoShowing && adPriority != null)
 				{
 					for(int i = 0; i < adPriority.Count; i++)
 					{
@@ -381,7 +381,7 @@ namespace Hive.PellaVik
 				{
 					InitializeAds();
 				}
-				if(Application.internetReachability != NetworkReachability.NotReachable && !isInterstitialShowing && adPriority != null)
+				if(UnityEngine.Application.internetReachability != NetworkReachability.NotReachable && !isInterstitialShowing && adPriority != null)
 				{
 					for(int i = 0; i < adPriority.Count; i++)
 					{
@@ -406,7 +406,7 @@ namespace Hive.PellaVik
 		{
 			if(EnableRewardedVideo)
 			{
-				if(Application.internetReachability == NetworkReachability.NotReachable)
+				if(UnityEngine.Application.internetReachability == NetworkReachability.NotReachable)
 				{
 					if(callback != null)
 					{
@@ -468,7 +468,7 @@ namespace Hive.PellaVik
 			{
 				if(IsInterstitialAvailable(zoneIdentifier))
 				{
-					if(Application.internetReachability == NetworkReachability.NotReachable)
+					if(UnityEngine.Application.internetReachability == NetworkReachability.NotReachable)
 					{
 						if(callback != null)
 						{

@@ -144,7 +144,7 @@ namespace Hive.Geometry
 
         private void OnDestroy()
         {
-            if (Application.isPlaying)
+            if (UnityEngine.Application.isPlaying)
             {
                 Destroy(_mesh);
             }

@@ -42,7 +42,7 @@ namespace Hive.Geometry
 
                 if (_colorMode == PolygonColorMode.Material)
                 {
-                    if (Application.isPlaying)
+                    if (UnityEngine.Application.isPlaying)
                     {
                         Destroy(Material);
                     }
@@ -110,7 +110,7 @@ namespace Hive.Geometry
         {
             if (_mesh != null)
             {
-                if (Application.isPlaying)
+                if (UnityEngine.Application.isPlaying)
                 {
                     Destroy(_mesh);
                 }
@@ -122,7 +122,7 @@ namespace Hive.Geometry
             }
             if (Material != null && _colorMode == PolygonColorMode.Material)
             {
-                if (Application.isPlaying)
+                if (UnityEngine.Application.isPlaying)
                 {
                     Destroy(Material);
                 }

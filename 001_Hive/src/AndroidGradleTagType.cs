@@ -1,0 +1,8 @@
+/*
+ * The spots of a Gradle template that AndroidGradleTagString marks.
+ */
+public enum AndroidGradleTagType
+{
+    DEPENDENCIES,
+    REPOSITORIES
+}
