@@ -3,6 +3,8 @@ using PolyArtbook.Serialization;
 using System.Collections.Generic;
 using UnityEngine.Analytics;
 
+namespace PolyArtbook.Tools;
+
 public static class Analytics
 {
     public enum SharingDestination { Instagram, Native, Local }

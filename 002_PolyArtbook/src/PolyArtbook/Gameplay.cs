@@ -4,6 +4,7 @@ using Hive;
 using Hive.IO.StorageFiles;
 using Hive.PellaVik;
 using PolyArtbook.Serialization;
+using PolyArtbook.Tools;
 using SmartLocalization;
 using Tween;
 using TouchScript.Gestures;
@@ -321,8 +322,8 @@ namespace PolyArtbook
 		private void ResetPose()
 		{
 			Puzzle.transform.RunTween(new EaseSinOut(new Union(
-				new PositionTo(Vector3.zero, 0.25f, Space.Self, Tween.Axes.Two),
-				new ScaleTo(Vector3.one, 0.25f, Tween.Axes.Two))));
+				new PositionTo(Vector3.zero, 0.25f, Space.Self, Tween.Axes.XY),
+				new ScaleTo(Vector3.one, 0.25f, Tween.Axes.XY))));
 		}
 
 		private void ShowResultScreen(bool victory)
@@ -387,7 +388,7 @@ namespace PolyArtbook
 			BackButton.gameObject.SetActive(true);
 			BackButton.transform.RunTween(new Sequence(
 				new Delay(delay),
-				new EaseExponentialOut(new PositionTo(0f, 0f, 0f, 0.6f, Space.Self, Tween.Axes.Two))));
+				new EaseExponentialOut(new PositionTo(0f, 0f, 0f, 0.6f, Space.Self, Tween.Axes.XY))));
 		}
 
 		private void HideBackButton(bool immediate = false)
@@ -400,7 +401,7 @@ namespace PolyArtbook
             else
             {
                 BackButton.transform.RunTween(new Sequence(
-				    new EaseExponentialIn(new PositionTo(-300f, 0f, 0f, 0.6f, Space.Self, Tween.Axes.Two)),
+				    new EaseExponentialIn(new PositionTo(-300f, 0f, 0f, 0.6f, Space.Self, Tween.Axes.XY)),
 				    new InvokeAction(() => BackButton.gameObject.SetActive(false))));
             }
 		}
@@ -412,7 +413,7 @@ namespace PolyArtbook
 			SceneManager.Instance.SwitchScene(
 				new SelfAnimatibleOutTransition(gameObject.scene),
 				new SelfAnimatibleInTransition("Gallery"),
-				SceneManager.TransitionType.ReplaceAll);
+				SceneManager.TransitionType.SameTime);
 		}
 
 		public void AnimateIn(Action onCompleted)
@@ -421,18 +422,18 @@ namespace PolyArtbook
             
 			Frame.anchoredPosition = Vector2.left * Background.Instance.Width;
 			Frame.transform.RunTween(new Sequence(
-				new EaseExponentialOut(new PositionTo(Vector3.zero, 0.5f, Space.Self, Tween.Axes.Two)),
+				new EaseExponentialOut(new PositionTo(Vector3.zero, 0.5f, Space.Self, Tween.Axes.XY)),
 				new InvokeAction(onCompleted)));
 		}
 
 		public void AnimateOut(Action onCompleted)
 		{
             Frame.transform.RunTween(new Sequence(
-				new EaseExponentialIn(new PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.Two)),
+				new EaseExponentialIn(new PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.XY)),
                 new InvokeAction(onCompleted)));
 
             Belt.transform.RunTween(new Sequence(
-				new EaseExponentialIn(new PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.Two)),
+				new EaseExponentialIn(new PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.XY)),
                 new InvokeAction(onCompleted)));
 		}
 
@@ -441,7 +442,7 @@ namespace PolyArtbook
 			SceneManager.Instance.SwitchScene(
 				new SelfAnimatibleOutTransition(from),
 				new SelfAnimatibleInTransition("Gameplay", data),
-				SceneManager.TransitionType.ReplaceAll);
+				SceneManager.TransitionType.SameTime);
 		}
 	}
 }

@@ -19,9 +19,9 @@ namespace PolyArtbook
 
         static InAppProducts()
         {
-            WeeklyTrialSubscription = new LLInAppProduct("Weekly Trial Subscription", 8, GetProductId("diamondweekly"), InAppProductType.Subscription);
-            MonthlySubscription = new LLInAppProduct("Monthly Subscription", 20, GetProductId("diamondmonthly"), InAppProductType.Subscription);
-            YearlySubscription = new LLInAppProduct("Yearly Subscription", 60, GetProductId("diamondyearly"), InAppProductType.Subscription);
+            WeeklyTrialSubscription = new LLInAppProduct("Weekly Trial Subscription", 8, GetProductId("diamondweekly"), InAppProductType.AutoRenewableSubscription);
+            MonthlySubscription = new LLInAppProduct("Monthly Subscription", 20, GetProductId("diamondmonthly"), InAppProductType.AutoRenewableSubscription);
+            YearlySubscription = new LLInAppProduct("Yearly Subscription", 60, GetProductId("diamondyearly"), InAppProductType.AutoRenewableSubscription);
 
             All = new InAppProductsCollection();
             All.Add(WeeklyTrialSubscription);

@@ -291,7 +291,7 @@ namespace PolyArtbook {
 
     public void Postprocess(Vector2 sizeDelta) {
       // Shrinks both axes by 100; for example, (400, 400) becomes (300, 300).
-      _puzzle.Postprocess(sizeDelta - (Vector2.one * 100));
+      _puzzle.Postprocess(sizeDelta - (Vector2.one * 100), null);
     }
 
     public static PreviewButton Create(Transform parent) {

@@ -3,6 +3,7 @@ using System.IO;
 using Hive;
 using Hive.PellaVik;
 using Hive.NativeDialogs;
+using PolyArtbook.Tools;
 using SmartLocalization;
 
 using UnityEngine;
@@ -158,14 +159,14 @@ namespace PolyArtbook
 		{
 			_content.anchoredPosition = Vector2.left * Background.Instance.Width;
 			_content.transform.RunTween(new Tween.Sequence(
-				new Tween.EaseExponentialOut(new Tween.PositionTo(Vector3.zero, 0.5f, Space.Self, Tween.Axes.Two)),
+				new Tween.EaseExponentialOut(new Tween.PositionTo(Vector3.zero, 0.5f, Space.Self, Tween.Axes.XY)),
 				new Tween.InvokeAction(onCompleted)));
 		}
 
 		public void AnimateOut(Action onCompleted)
 		{
 			_content.transform.RunTween(new Tween.Sequence(
-				new Tween.EaseExponentialIn(new Tween.PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.Two)),
+				new Tween.EaseExponentialIn(new Tween.PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.XY)),
 				new Tween.InvokeAction(onCompleted)));
 		}
 	}

@@ -71,7 +71,7 @@ namespace PolyArtbook
             finger.transform.StopAllTweens();
             finger.View.StopAllTweens();
 
-            finger.View.RunTween(new ColorTo(new Color(1, 1, 1, 0), time, ColorChannels.All));
+            finger.View.RunTween(new ColorTo(new Color(1, 1, 1, 0), time, ColorChannels.RGBA));
         }
 
         private void FingerMotion(TutorialFinger finger, Vector3 startPosition, Vector3 finalPosition, Space space = Space.Self, float optionalDelay = 0)
@@ -99,9 +99,9 @@ namespace PolyArtbook
             finger.View.RunTween(new RepeatForever(
                 new Sequence(
                     new Delay(0.5f),
-                    new ColorTo(Color.white, 0.5f, ColorChannels.All),
+                    new ColorTo(Color.white, 0.5f, ColorChannels.RGBA),
                     new Delay(1.75f + optionalDelay),
-                    new ColorTo(new Color(1, 1, 1, 0), 0.25f, ColorChannels.All),
+                    new ColorTo(new Color(1, 1, 1, 0), 0.25f, ColorChannels.RGBA),
                     new Delay(0.25f))));
         }
 

@@ -1195,7 +1195,7 @@ namespace Hive.PellaVik
 				bool result = !isCrossPromoShowing;
 				switch (CrossPromoType)
 				{
-					case CrossPromoType.CustomImplementation:
+					case CrossPromoType.Veltano:
 						result = LLCrossPromoManager.IsAvailablePromo;
 						break;
 					default:
@@ -1252,7 +1252,7 @@ namespace Hive.PellaVik
 
 				switch (CrossPromoType)
 				{
-					case CrossPromoType.CustomImplementation:
+					case CrossPromoType.Veltano:
 						LLCrossPromoManager.ShowPromo();
 						break;
 					default:

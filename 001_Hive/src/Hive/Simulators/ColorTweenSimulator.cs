@@ -30,7 +30,7 @@ namespace Hive.Simulators{
 			//simulate end value
 			_simulateEndValues = new Color[providers.Count];
 			switch(endValueType){
-			case TweenEndValueType.Adjust:
+			case TweenEndValueType.To:
 			default:
 				for (int i=0;i<providers.Count;i++) {
 					_simulateEndValues[i] = endValue - providers[i].Value;

@@ -28,7 +28,7 @@ namespace Hive.Simulators{
 			//simulate end value
 			_simulateEndValues = new Vector3[providers.Count];
 			switch(endValueType){
-			case TweenEndValueType.Adjust:
+			case TweenEndValueType.To:
 			default:
 				for (int i=0;i<providers.Count;i++) {
 					_simulateEndValues[i] = CalculateShortestShiftAngle(_currentValues[i].eulerAngles, endValue);

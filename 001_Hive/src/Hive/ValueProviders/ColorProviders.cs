@@ -56,6 +56,10 @@ namespace Hive.ValueProviders {
 
         protected List<System.Func<object, IValueObjProvider>> _valueProviderSequence = new List<System.Func<object, IValueObjProvider>>();
 
+        public SimpleValueProviderMediator(params System.Func<object, IValueObjProvider>[] valueProviderSequence) {
+            _valueProviderSequence.AddRange(valueProviderSequence);
+        }
+
         public IValueObjProvider GetProvider(object obj) {
             foreach (var valueProviderCreationFunc in _valueProviderSequence) {
                 var provider = valueProviderCreationFunc(obj);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Hive.Helpers;
 using Hive.ValueProviders;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace Hive.ValueProviders {
@@ -143,6 +144,34 @@ namespace Hive.ValueProviders {
                 {
                     ValueKind.Float_MainColorAlpha,
                     new Float_MainColorAlpha_ProviderMediator()
+                },
+                {
+                    ValueKind.Vector2_LocalSize,
+                    new SimpleValueProviderMediator(
+                        obj => {
+                            var rectTransform = ComponentHelper.GetComponent<RectTransform>(obj);
+                            return (null != rectTransform) ? new ProxyValueProvider<Vector2>(() => rectTransform.sizeDelta, value => rectTransform.sizeDelta = value) : null;
+                        },
+                        obj => CameraRectSizeProvider.Instantiate(obj))
+                },
+                {
+                    ValueKind.Vector2_RectPosition,
+                    new SimpleValueProviderMediator(obj => new CameraRectPositionProvider(obj))
+                },
+                {
+                    ValueKind.Float_AudioVolume,
+                    new SimpleValueProviderMediator(obj => new AudioSourceVolumeProvider(obj))
+                },
+                {
+                    ValueKind.Float_CameraOrthoSize,
+                    new SimpleValueProviderMediator(obj => new CameraOrthographicSizeProvider(obj))
+                },
+                {
+                    ValueKind.Float_FillAmount,
+                    new SimpleValueProviderMediator(obj => {
+                        var image = ComponentHelper.GetComponent<Image>(obj);
+                        return (null != image) ? new ProxyValueProvider<float>(() => image.fillAmount, value => image.fillAmount = value) : null;
+                    })
                 },
             };
 

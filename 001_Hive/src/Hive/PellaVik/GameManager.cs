@@ -1,0 +1,29 @@
+/*
+ * Game pause shared by several requesters: the game is paused while any requester holds a pause.
+ */
+using System.Collections.Generic;
+
+namespace Hive.PellaVik
+{
+    public class GameManager : SingletonMonoBehaviour<GameManager>
+    {
+        private readonly List<object> _pausers = new List<object>();
+
+        public bool IsGamePaused
+        {
+            get { return _pausers.Count > 0; }
+        }
+
+        public void PauseGame(bool pause, object sender)
+        {
+            if (!pause)
+            {
+                _pausers.Remove(sender);
+            }
+            else if (!_pausers.Contains(sender))
+            {
+                _pausers.Add(sender);
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+/* Stands in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, CustomYieldInstruction, AsyncOperation. */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour _owner;
+		internal readonly IEnumerator _root;
+		internal readonly string _method;
+		internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+		internal object _wait;
+		internal float _until;
+		internal int _lastFrame;
+		internal bool _done;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator root, string method)
+		{
+			_owner = owner;
+			_root = root;
+			_method = method;
+			_stack.Push(root);
+		}
+
+		internal void Stop()
+		{
+			_done = true;
+			_owner._coroutines.Remove(this);
+		}
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float m_Seconds;
+		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+	}
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current => null;
+		public bool MoveNext() { return keepWaiting; }
+		public virtual void Reset() { }
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal bool _done;
+		public bool isDone => _done;
+		public float progress => _done ? 1f : 0f;
+		public event Action<AsyncOperation> completed;
+
+		internal void Complete()
+		{
+			_done = true;
+			if (completed != null) completed(this);
+		}
+	}
+}

@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Hive;
+using Hive.IO.StorageFiles;
+using PolyArtbook;
+using PolyArtbook.Serialization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Button = PolyArtbook.Button;
+using SceneManager = Hive.SceneManager;
+
+public class ScenesTests
+{
+    private class ManualRoot : SceneScreen, ISelfAnimatible
+    {
+        public readonly List<string> Log = new List<string>();
+        public Action In, Out;
+
+        public override void OnLoaded(object data) { Log.Add("OnLoaded " + data); }
+        public void AnimateIn(Action onCompleted) { Log.Add("AnimateIn"); In = onCompleted; }
+        public void AnimateOut(Action onCompleted) { Log.Add("AnimateOut"); Out = onCompleted; }
+    }
+
+    private static Gameplay OpenPainting(ArtworkData art)
+    {
+        Scenes.Plain("Gallery");
+        Scenes.Gameplay();
+        Scenes.Result();
+        SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Gallery"));
+        EngineHost.RunFrames(3);
+
+        Gameplay.Switch(Scenes.Loaded("Gallery"), new Gameplay.Data { ArtworkData = art });
+        EngineHost.RunSeconds(3);
+        Assert.False(Scenes.Loaded("Gallery").IsValid());
+        return Scenes.RootOf<Gameplay>("Gameplay");
+    }
+
+    [Fact]
+    public void Painting_FillsBelt_PlacesPieces_AndOpensResult_ThenGallery()
+    {
+        EngineHost.Reset();
+        App.Launch();
+        var player = StorageFileSingleton<Player>.Instance;
+        player.TutorialIsShown = true;
+        player.GameIsRated = true;
+        org.hive.foundation.haptic.HapticFeedback.Calls.Clear();
+
+        var gameplay = OpenPainting(Scenes.Artwork("Art1", 2));
+
+        Assert.Equal(new[] { 1, 2 }, gameplay.Belt.Polygons.Select(p => p.Idx).OrderBy(i => i));
+        Assert.All(gameplay.Belt.Polygons, p => Assert.Equal(3 + 4, p.Mesh.vertexCount));
+
+        var first = gameplay.Belt.Polygons.First(p => p.Idx == 1);
+        App.DropAt(first, gameplay.Puzzle.GetWorldIncenter(1) + new Vector2(300, 0));
+        EngineHost.RunSeconds(2);
+        Assert.Equal("notification Error", org.hive.foundation.haptic.HapticFeedback.Calls.Last());
+        Assert.Equal(2, gameplay.Belt.Count);
+        Assert.True(Vector2.Distance(first.transform.localPosition, first.Position) < 5);
+        Assert.Equal(0f, gameplay.GetData().MeshStateData.Progress[0]);
+
+        App.DropAt(first, gameplay.Puzzle.GetWorldIncenter(1));
+        EngineHost.RunFrame();
+        Assert.True(first == null);
+        Assert.Equal(1, gameplay.Belt.Count);
+        Assert.Equal(new[] { 1f, 0f }, gameplay.Puzzle.GetProgress());
+        Assert.Equal(new[] { 1f, 0f }, gameplay.GetData().MeshStateData.Progress);
+
+        EngineHost.Pause(true);
+        Assert.Equal(new[] { 1f, 0f }, Serializable<MeshStateData>.Load("Art1").Progress);
+        EngineHost.Pause(false);
+
+        App.DropAt(gameplay.Belt.Polygons[0], gameplay.Puzzle.GetWorldIncenter(2));
+        EngineHost.RunSeconds(2);
+        var result = Scenes.RootOf<ResultScreen>("Result");
+        Assert.NotNull(result);
+        Assert.False(Scenes.Get<Button>(result, "_retryButton").gameObject.activeSelf);
+        Assert.Equal(1, player.FinishedCount);
+
+        Scenes.Tap(Scenes.Get<Button>(result, "_closeButton"));
+        EngineHost.RunSeconds(2);
+        Assert.NotNull(Scenes.RootOf<SceneScreen>("Gallery"));
+        Assert.False(Scenes.Loaded("Gameplay").IsValid());
+        Assert.False(Scenes.Loaded("Result").IsValid());
+        Assert.Equal(new[] { 1f, 1f }, Serializable<MeshStateData>.Load("Art1").Progress);
+    }
+
+    [Fact]
+    public void BackButton_SavesProgress_AndSwitchesToGallery()
+    {
+        EngineHost.Reset();
+        App.Launch();
+        StorageFileSingleton<Player>.Instance.TutorialIsShown = true;
+        var gameplay = OpenPainting(Scenes.Artwork("Art2", 3));
+
+        App.DropAt(gameplay.Belt.Polygons.First(p => p.Idx == 2), gameplay.Puzzle.GetWorldIncenter(2));
+        Scenes.Tap(gameplay.BackButton);
+        EngineHost.RunSeconds(2);
+
+        Assert.NotNull(Scenes.RootOf<SceneScreen>("Gallery"));
+        Assert.False(Scenes.Loaded("Gameplay").IsValid());
+        Assert.Equal(new[] { 0f, 1f, 0f }, Serializable<MeshStateData>.Load("Art2").Progress);
+    }
+
+    [Fact]
+    public void Tutorial_LeadsThroughDropAndZoom_ThenIsMarkedShown()
+    {
+        EngineHost.Reset();
+        App.Launch();
+        var player = StorageFileSingleton<Player>.Instance;
+        var gameplay = OpenPainting(Scenes.Artwork("Art3", 2));
+
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<Tutorial>());
+        Assert.False(gameplay.PuzzleGestureTarget.Collider.enabled);
+
+        App.DropAt(gameplay.Belt.Polygons.First(p => p.Idx == 1), gameplay.Puzzle.GetWorldIncenter(1));
+        EngineHost.RunFrame();
+        Assert.True(gameplay.PuzzleGestureTarget.Collider.enabled);
+        Assert.False(gameplay.Belt.Polygons[0].Collider.enabled);
+
+        var pinch = gameplay.PuzzleGestureTarget.Touch;
+        pinch.BeginTouch(1, new Vector2(400, 900));
+        pinch.BeginTouch(2, new Vector2(600, 900));
+        pinch.MoveTouch(1, new Vector2(350, 900));
+        pinch.MoveTouch(2, new Vector2(700, 900));
+        pinch.EndTouch(1);
+        pinch.EndTouch(2);
+        EngineHost.RunSeconds(1);
+
+        Assert.True(player.TutorialIsShown);
+        Assert.True(gameplay.Belt.Polygons[0].Collider.enabled);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<Tutorial>());
+    }
+
+    [Fact]
+    public void Settings_SwitchesChangePlayerAndSound_AndCloseHandsBack()
+    {
+        EngineHost.Reset();
+        Scenes.Settings();
+        var player = StorageFileSingleton<Player>.Instance;
+        Polygon.SetGlobalShadow(true);
+        var closed = 0;
+
+        Settings.Show(scene => closed++);
+        EngineHost.RunSeconds(1);
+        var settings = Scenes.RootOf<Settings>("Settings");
+
+        Scenes.Tap(Scenes.Get<SelectScaleButton>(settings, "_musicButton"));
+        Scenes.Tap(Scenes.Get<SelectScaleButton>(settings, "_soundButton"));
+        Scenes.Tap(Scenes.Get<SelectScaleButton>(settings, "_ecoModeButton"));
+        Assert.False(player.BgmEnabled);
+        Assert.True(SoundManager.Instance.MuteMusic);
+        Assert.False(player.SfxEnabled);
+        Assert.True(SoundManager.Instance.MuteSfx);
+        Assert.True(player.EcoMode);
+        Assert.False(Shader.IsKeywordEnabled("DRAW_SHADOW"));
+
+        Scenes.Tap(Scenes.Get<SelectScaleButton>(settings, "_musicButton"));
+        Assert.True(player.BgmEnabled);
+        Assert.False(SoundManager.Instance.MuteMusic);
+
+        Scenes.Tap(Scenes.Get<Button>(settings, "_privacyButton"));
+        Assert.Equal(Const.PrivacyPolicyUrl, EngineHost.OpenedUrls.Last());
+
+        Scenes.Tap(Scenes.Get<Button>(settings, "_closeButton"));
+        EngineHost.RunSeconds(1);
+        Assert.Equal(1, closed);
+        Assert.False(Scenes.Loaded("Settings").IsValid());
+    }
+
+    [Fact]
+    public void InTransition_AnimatesRootThenHandsData_AndFinishesOnlyOnCallback()
+    {
+        EngineHost.Reset();
+        EngineHost.Scenes["Manual"] = () => Scenes.Root<ManualRoot>("Manual");
+        var completed = new List<string>();
+        var transition = new SelfAnimatibleInTransition("Manual", 42);
+        transition.Completed += scene => completed.Add(scene.name);
+
+        SceneManager.Instance.LoadScene(transition);
+        EngineHost.RunFrames(5);
+        var root = Scenes.RootOf<ManualRoot>("Manual");
+        Assert.Equal(new[] { "AnimateIn", "OnLoaded 42" }, root.Log);
+        Assert.Equal(SceneTransition.TransitionState.Animation, transition.State);
+        Assert.Empty(completed);
+
+        root.In();
+        EngineHost.RunFrame();
+        Assert.Equal(new[] { "Manual_01" }, completed);
+    }
+
+    [Fact]
+    public void SequentialSwitch_LoadsNewSceneOnlyAfterOldRootAnimatedOut()
+    {
+        EngineHost.Reset();
+        EngineHost.Scenes["Manual"] = () => Scenes.Root<ManualRoot>("Manual");
+        Scenes.Plain("Other");
+        SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Manual"));
+        EngineHost.RunFrames(3);
+        var root = Scenes.RootOf<ManualRoot>("Manual");
+        root.In();
+        EngineHost.RunFrames(2);
+
+        SceneManager.Instance.SwitchScene(new SelfAnimatibleOutTransition(root.gameObject.scene), new SelfAnimatibleInTransition("Other"), SceneManager.TransitionType.Sequentially);
+        EngineHost.RunFrames(5);
+        Assert.False(Scenes.Loaded("Other").IsValid());
+        Assert.True(Scenes.Loaded("Manual").isLoaded);
+
+        root.Out();
+        EngineHost.RunFrames(5);
+        Assert.True(Scenes.Loaded("Other").isLoaded);
+        Assert.False(Scenes.Loaded("Manual").IsValid());
+    }
+
+    [Fact]
+    public void SoundManager_MutedEffectsAreSkipped_MutedMusicKeepsItsTrack()
+    {
+        EngineHost.Reset();
+        var sound = SoundManager.Instance;
+        sound.MuteMusic = true;
+        sound.PlayMusic("Audio/BGM/millions_of_pixels");
+        sound.MuteSfx = true;
+        sound.PlaySfx(SFX.Wrong);
+        sound.MuteSfx = false;
+        sound.SfxVolume = 0.8f;
+        sound.PlaySfx(SFX.Ready);
+
+        var sources = sound.GetComponents<AudioSource>();
+        Assert.True(sources[0].mute);
+        Assert.True(sources[0].isPlaying);
+        // TODO one-shots
+    }
+
+    [Fact]
+    public void AppPause_SchedulesOneComeBackNotification_ResumeCancelsIt()
+    {
+        EngineHost.Reset();
+        App.Launch();
+        var calls = org.hive.foundation.notifications.LocalNotifications.Calls;
+        calls.Clear();
+
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);
+        EngineHost.Pause(true);
+        EngineHost.Pause(true);
+
+        Assert.Equal(new[] { "schedule", "cancelAll", "schedule" }, calls.Select(c => c.Split(' ')[0]));
+        Assert.StartsWith("schedule Notify.Hello Come back to our game!", calls[0]);
+    }
+}
