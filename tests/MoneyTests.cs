@@ -39,7 +39,11 @@ public class MoneyTests
         AppsFlyer.Events.Clear();
         UnityEngine.Analytics.Analytics.Events.Clear();
         Scenes.Plain("SubscribeDialog");
-        Scenes.Plain("WaitingScreen");
+        EngineHost.Scenes["WaitingScreen"] = () =>
+        {
+            var screen = Scenes.Root<WaitingScreen>("WaitingScreen");
+            Scenes.Set(screen, "_content", Scenes.Child<RectTransform>(screen, "Content"));
+        };
         EngineHost.Scenes["MessageDialog"] = () =>
         {
             var dialog = Scenes.Root<MessageDialog>("MessageDialog");
@@ -150,6 +154,24 @@ public class MoneyTests
         Assert.Equal(bought, InAppProducts.YearlySubscription.SubscriptionPurchasingDate);
         Assert.False(AdvertisingManager.Instance.EnableBanner);
         Assert.False(AdvertisingManager.Instance.EnableInterstitial);
+    }
+
+    [Fact]
+    public void SubscriptionTheStoreKeeps_TurnsAdsOffAtLaunch_WhenThePrefsWereLost()
+    {
+        EngineHost.Reset();
+        Launch();
+        BuyPaid(InAppProducts.MonthlySubscription);
+        var path = EngineHost.PersistentDataPath;
+        EngineHost.Pause(true);
+        EngineHost.Reset();
+        EngineHost.PersistentDataPath = path;
+        Assert.False(StorageFileSingleton<Player>.Instance.PremiumAccount);
+
+        Launch();
+
+        Assert.True(StorageFileSingleton<Player>.Instance.PremiumAccount);
+        Assert.False(AdvertisingManager.Instance.EnableBanner || AdvertisingManager.Instance.EnableInterstitial);
     }
 
     [Fact]

@@ -15,31 +15,19 @@ using Button = PolyArtbook.Button;
 
 public static class Scenes
 {
-    // Sets a field (private or inherited too) as the inspector would.
-    public static void Set(object target, string field, object value)
+    // A (private or inherited) serialized field, as the inspector sets it.
+    static FieldInfo Field(object target, string name)
     {
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-        throw new ArgumentException(field);
+            if (type.GetField(name, flags) != null)
+                return type.GetField(name, flags);
+        throw new ArgumentException(name);
     }
 
-    public static T Get<T>(object target, string field)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-                return (T)info.GetValue(target);
-        }
-        throw new ArgumentException(field);
-    }
+    public static void Set(object target, string field, object value) { Field(target, field).SetValue(target, value); }
+
+    public static T Get<T>(object target, string field) { return (T)Field(target, field).GetValue(target); }
 
     // A screen root: RootObject's required parts, then Reset() as the editor runs it on adding.
     public static T Root<T>(string name) where T : RootObject
@@ -60,9 +48,7 @@ public static class Scenes
     // A button with a 100x100 collider at the given local position.
     public static T Button<T>(Component parent, string name, Vector3 localPosition) where T : Button
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.transform.localPosition = localPosition;
+        var go = Child<Transform>(parent, name, localPosition).gameObject;
         go.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
         return go.AddComponent<T>();
     }
@@ -149,8 +135,13 @@ public static class Scenes
             var tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
             Set(tutorial, "_finger1", Child<TutorialFinger>(tutorial, "Finger1"));
             Set(tutorial, "_finger2", Child<TutorialFinger>(tutorial, "Finger2"));
+            var sprites = tutorial.gameObject.AddComponent<tk2dSpriteCollectionData>();
+            sprites.spriteDefinitions = new[] { "Finger", "FingerPress", "FingerPressed" }.Select(n => new tk2dSpriteDefinition { name = n }).ToArray();
             foreach (var finger in tutorial.GetComponentsInChildren<TutorialFinger>(true))
+            {
                 finger.View = finger.gameObject.AddComponent<tk2dSprite>();
+                finger.View.Collection = sprites;
+            }
             return tutorial.gameObject;
         };
     }

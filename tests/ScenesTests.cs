@@ -23,7 +23,7 @@ public class ScenesTests
         public void AnimateOut(Action onCompleted) { Log.Add("AnimateOut"); Out = onCompleted; }
     }
 
-    private static Gameplay OpenPainting(ArtworkData art)
+    private static Gameplay OpenPainting(ArtworkData art, MeshStateData state = null)
     {
         Scenes.Plain("Gallery");
         Scenes.Gameplay();
@@ -31,7 +31,7 @@ public class ScenesTests
         SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Gallery"));
         EngineHost.RunFrames(3);
 
-        Gameplay.Switch(Scenes.Loaded("Gallery"), new Gameplay.Data { ArtworkData = art });
+        Gameplay.Switch(Scenes.Loaded("Gallery"), new Gameplay.Data { ArtworkData = art, MeshStateData = state });
         EngineHost.RunSeconds(3);
         Assert.False(Scenes.Loaded("Gallery").IsValid());
         return Scenes.RootOf<Gameplay>("Gameplay");
@@ -101,6 +101,42 @@ public class ScenesTests
         Assert.NotNull(Scenes.RootOf<SceneScreen>("Gallery"));
         Assert.False(Scenes.Loaded("Gameplay").IsValid());
         Assert.Equal(new[] { 0f, 1f, 0f }, Serializable<MeshStateData>.Load("Art2").Progress);
+    }
+
+    [Fact]
+    public void FinishedPainting_OpensResultAtOnce_AndRetryStartsItAfresh()
+    {
+        EngineHost.Reset();
+        App.Launch();
+        StorageFileSingleton<Player>.Instance.TutorialIsShown = true;
+        EngineHost.Scenes["MessageDialog"] = () =>
+        {
+            var dialog = Scenes.Root<MessageDialog>("MessageDialog");
+            var content = Scenes.Child<RectTransform>(dialog, "Content");
+            Scenes.Set(dialog, "_content", content);
+            foreach (var label in new[] { "_message", "_okButtonLabel", "_cancelButtonLabel" })
+                Scenes.Set(dialog, label, Scenes.Child<TextLabel>(content, label));
+            Scenes.Set(dialog, "_okButton", Scenes.Button<Button>(content, "Ok", new Vector3(-200, -750, 0)));
+            Scenes.Set(dialog, "_cancelButton", Scenes.Button<Button>(content, "Cancel", new Vector3(200, -750, 0)));
+        };
+        var art = Scenes.Artwork("Art4", 2);
+        var state = MeshStateData.Create(art);
+        state.Progress = new[] { 1f, 1f };
+
+        var gameplay = OpenPainting(art, state);
+        var result = Scenes.RootOf<ResultScreen>("Result");
+        Assert.Equal(0, gameplay.Belt.Count);
+        Assert.True(Scenes.Get<Button>(result, "_retryButton").gameObject.activeSelf);
+
+        Scenes.Tap(Scenes.Get<Button>(result, "_retryButton"));
+        EngineHost.RunSeconds(1);
+        Scenes.Tap(Scenes.Get<Button>(Scenes.RootOf<MessageDialog>("MessageDialog"), "_okButton"));
+        EngineHost.RunSeconds(1);
+
+        Assert.False(Scenes.Loaded("Result").IsValid());
+        Assert.Equal(2, gameplay.Belt.Count);
+        Assert.Equal(new[] { 0f, 0f }, state.Progress);
+        Assert.True(gameplay.PuzzleGestureTarget.Collider.enabled);
     }
 
     [Fact]
@@ -229,7 +265,7 @@ public class ScenesTests
         var sources = sound.GetComponents<AudioSource>();
         Assert.True(sources[0].mute);
         Assert.True(sources[0].isPlaying);
-        // TODO one-shots
+        Assert.Equal(new[] { sound.GetClip(SFX.Ready) }, sources[1].PlayedOneShots);
     }
 
     [Fact]

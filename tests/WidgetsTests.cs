@@ -159,8 +159,8 @@ public class WidgetsTests
                 Scenes.Set(gallery, view, scroll);
             }
             Scenes.Set(gallery, "_myWorksLayoutGroup", Scenes.Child<GridLayoutGroup>(gallery, "MyWorksLayout"));
-            Scenes.Set(gallery, "_toGallery", Scenes.Button<SelectScaleButton>(gallery, "ToGallery", new Vector3(-200, -850, 0)));
-            Scenes.Set(gallery, "_toMyWorks", Scenes.Button<SelectScaleButton>(gallery, "ToMyWorks", new Vector3(200, -850, 0)));
+            Scenes.Set(gallery, "_toGallery", Scenes.Button<SelectScaleButton>(gallery, "ToGallery", new Vector3(-450, -900, 0)));
+            Scenes.Set(gallery, "_toMyWorks", Scenes.Button<SelectScaleButton>(gallery, "ToMyWorks", new Vector3(450, -900, 0)));
             var menu = Scenes.Button<ScaleButton>(gallery, "Menu", new Vector3(450, 850, 0));
             menu.gameObject.AddComponent<tk2dSprite>();
             Scenes.Set(gallery, "_menuButton", menu);
@@ -250,6 +250,13 @@ public class WidgetsTests
         var label = Scenes.Get<TextLabel>(Scenes.Get<VideoLabel>(tile, "_videoLabel"), "_label");
         Assert.Equal("0/2", label.Text);
 
+        Hive.PellaVik.AdvertisingManager.Instance.EnableRewardedVideo = false;
+        PressTile(tile);
+        Assert.Equal(SmartLocalization.LanguageManager.Instance.GetTextValue("Common.VideoIsNotAvailable"), Scenes.Get<TextLabel>(Open<MessageDialog>("MessageDialog"), "_message").Text);
+        Press<MessageDialog>("_okButton");
+        Assert.Equal("0/2", label.Text);
+        Hive.PellaVik.AdvertisingManager.Instance.EnableRewardedVideo = true;
+
         PressTile(tile);
         Assert.Equal(1, MeshStateData.Load("Video").Locked);
         Assert.Equal("1/2", label.Text);
@@ -286,7 +293,7 @@ public class WidgetsTests
         EngineHost.Reset();
         Launch();
         var tile = Tile(Art("Premium", ArtworkType.Premium));
-        AdvertisingManager().EnableRewardedVideo = false;
+        Hive.PellaVik.AdvertisingManager.Instance.EnableRewardedVideo = false;
 
         PressTile(tile);
         Press<SubscribeDialog>("_weekButton");
@@ -303,11 +310,6 @@ public class WidgetsTests
         Assert.True(Painting);
         var vip = Events.Events.Last(e => e.Key == "Vip_Screen_is_Used");
         Assert.Equal(PolyArtbook.Tools.Analytics.SubscriptionSelect.Year, vip.Value["Chose"]);
-    }
-
-    private static Hive.PellaVik.AdvertisingManager AdvertisingManager()
-    {
-        return Hive.PellaVik.AdvertisingManager.Instance;
     }
 
     [Fact]
@@ -381,7 +383,7 @@ public class WidgetsTests
         };
         Scenes.Tap(Scenes.Get<Button>(result, "_hashtagButton"));
         Assert.Equal(Const.GameHashtag, GUIUtility.systemCopyBuffer);
-        var message = Scenes.Get<Transform>(result, "_messageRoot").GetComponentInChildren<PopupMessage>();
+        var message = Scenes.Get<Transform>(result, "_messageRoot").GetComponentsInChildren<PopupMessage>(true).Single();
         Assert.Equal(SmartLocalization.LanguageManager.Instance.GetTextValue("Result.HashtagMessage"), Scenes.Get<TextLabel>(message, "_label").Text);
         EngineHost.RunSeconds(3);
         Assert.True(message == null);

@@ -1,4 +1,6 @@
-/* Stands in for Unity's AudioSource and AudioClip: settings and play state are held, no sound is made. */
+/* Stands in for Unity's AudioSource and AudioClip: settings and play state are held, no sound is made; one-shots are recorded for tests. */
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -8,6 +10,9 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        /* Clips passed to PlayOneShot, in order (stand-in record, not a Unity member). */
+        public readonly List<AudioClip> PlayedOneShots = new List<AudioClip>();
+
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool mute { get; set; }
@@ -16,6 +21,6 @@ namespace UnityEngine
 
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { PlayedOneShots.Add(clip); }
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
         }
         public float aspect { get { var r = ViewRect; return r.height > 0f ? r.width / r.height : 1f; } }
 
-        /* Half the view's size at a distance z in front of the camera. */
         Vector2 HalfSize(float z)
         {
             float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;

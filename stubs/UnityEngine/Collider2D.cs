@@ -25,7 +25,6 @@ namespace UnityEngine
     {
         public float radius { get; set; } = 0.5f;
 
-        /* The engine scales the radius by the larger of the transform's x and y scale. */
         float WorldRadius { get { var s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
 
         public override bool OverlapPoint(Vector2 point) { return Vector2.Distance(transform.TransformPoint(offset), point) <= WorldRadius; }
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         public Vector2[] points { get { return (Vector2[])_points.Clone(); } set { _points = (Vector2[])value.Clone(); } }
 
-        /* Even-odd rule over the outline, in the collider's local space. */
         public override bool OverlapPoint(Vector2 point)
         {
             Vector2 p = ToLocal(point);

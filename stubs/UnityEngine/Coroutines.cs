@@ -1,5 +1,4 @@
 /* Stands in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, CustomYieldInstruction, AsyncOperation. */
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,18 +10,16 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour _owner;
 		internal readonly IEnumerator _root;
-		internal readonly string _method;
 		internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
 		internal object _wait;
 		internal float _until;
 		internal int _lastFrame;
 		internal bool _done;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator root, string method)
+		internal Coroutine(MonoBehaviour owner, IEnumerator root)
 		{
 			_owner = owner;
 			_root = root;
-			_method = method;
 			_stack.Push(root);
 		}
 
@@ -51,13 +48,6 @@ namespace UnityEngine
 	{
 		internal bool _done;
 		public bool isDone => _done;
-		public float progress => _done ? 1f : 0f;
-		public event Action<AsyncOperation> completed;
-
-		internal void Complete()
-		{
-			_done = true;
-			if (completed != null) completed(this);
-		}
+		internal void Complete() { _done = true; }
 	}
 }

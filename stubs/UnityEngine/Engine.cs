@@ -34,7 +34,7 @@ namespace UnityEngine
 			{
 				var result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
 				if (result is IEnumerator e && target is MonoBehaviour mb && name == "Start")
-					return mb.StartCoroutine(e);
+					return StartCoroutine(mb, e);
 				return result;
 			}
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); return null; }
@@ -53,7 +53,7 @@ namespace UnityEngine
 			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsGenericType || t.IsAbstract || t.IsInterface) return false;
-			return t.IsDefined(typeof(SerializableAttribute), false) || IsStub(t);
+			return t.IsDefined(typeof(SerializableAttribute), false) || t.IsValueType && IsStub(t);
 		}
 		static IEnumerable<FieldInfo> Fields(Type type, bool stubsAll)
 		{
@@ -112,7 +112,7 @@ namespace UnityEngine
 			if (type.IsDefined(typeof(DisallowMultipleComponent), true) && go.GetComponent(type) != null) return null;
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && go.GetComponent(t) == null) AddComponent(go, t, messages);
+					if (t != null && !t.IsAbstract && go.GetComponent(t) == null) AddComponent(go, t, messages);
 			var comp = Construct<Component>(type, go);
 			if (!IsStub(type)) InitSerialized(comp);
 			go._components.Add(comp);
@@ -278,11 +278,8 @@ namespace UnityEngine
 				if (pair.Key is Component c && !(c is Transform && !(c is RectTransform))) CopyFields(c, pair.Value, map, true, 0);
 			root.name = srcGo.name + "(Clone)";
 			var t = root.transform;
-			if (parent != null)
-			{
-				if (worldSpace) { t.position = srcGo.transform.position; t.rotation = srcGo.transform.rotation; }
-				t.SetParent(parent, worldSpace);
-			}
+			if (parent == null || worldSpace) { t.position = srcGo.transform.position; t.rotation = srcGo.transform.rotation; }
+			if (parent != null) t.SetParent(parent, worldSpace);
 			if (at != null) { t.position = at.Item1; t.rotation = at.Item2; }
 			if (srcGo._activeSelf) root.SetActive(true);
 			return map[original];
@@ -314,15 +311,15 @@ namespace UnityEngine
 			return go;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine(owner, routine, method);
+			var co = new Coroutine(owner, routine);
 			owner._coroutines.Add(co);
 			Coroutines.Add(co);
 			Step(co);

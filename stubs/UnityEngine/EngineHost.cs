@@ -81,7 +81,6 @@ namespace UnityEngine
 				var t = _touches[i];
 				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) { _touches.RemoveAt(i); continue; }
 				t.phase = TouchPhase.Stationary;
-				t.deltaPosition = Vector2.zero;
 				_touches[i] = t;
 			}
 		}

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public struct CharacterInfo
     {
-        public int index;
-        public int size;
         public int advance;
         public int minX;
         public int maxX;
@@ -25,6 +23,7 @@ namespace UnityEngine
     public class Font : Object
     {
         public static event Action<Font> textureRebuilt;
+        internal static void ResetGlobals() { textureRebuilt = null; }
 
         readonly List<KeyValuePair<char, int>> _glyphs = new List<KeyValuePair<char, int>>();
         readonly Dictionary<KeyValuePair<char, int>, Rect> _cells = new Dictionary<KeyValuePair<char, int>, Rect>();
@@ -58,7 +57,6 @@ namespace UnityEngine
             }
         }
 
-        /* Shelf packing of all glyph cells (a glyph of size s takes an s by s cell) into a side by side texture. */
         bool Pack(int side)
         {
             var cells = new Dictionary<KeyValuePair<char, int>, Rect>();
@@ -85,7 +83,6 @@ namespace UnityEngine
             if (!_cells.TryGetValue(new KeyValuePair<char, int>(ch, s), out cell)) return false;
             float side = _texture.width;
             int w = char.IsWhiteSpace(ch) ? 0 : (int)Math.Ceiling(s * 0.5f), h = char.IsWhiteSpace(ch) ? 0 : (int)Math.Ceiling(s * 0.7f);
-            info.index = ch; info.size = size;
             info.minX = 0; info.maxX = w; info.minY = 0; info.maxY = h;
             info.advance = (int)Math.Ceiling(s * 0.55f);
             float u0 = cell.x / side, v0 = cell.y / side, u1 = (cell.x + w) / side, v1 = (cell.y + h) / side;

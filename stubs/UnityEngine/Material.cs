@@ -23,7 +23,6 @@ namespace UnityEngine
 
         T Get<T>(string key) { object v; return _properties.TryGetValue(key, out v) && v is T ? (T)v : default(T); }
 
-        /* Colours and vectors share their slots, as in the engine. */
         public void SetColor(string key, Color value) { _properties[key] = (Vector4)value; }
         public Color GetColor(string key) { return Get<Vector4>(key); }
         public void SetVector(string key, Vector4 value) { _properties[key] = value; }
@@ -61,6 +60,9 @@ namespace UnityEngine
             return i;
         }
         internal static string IDToName(int id) { return _ids[id]; }
+
+        /* Engine-wide render state back to start (for EngineHost.Reset). */
+        internal static void ResetGlobals() { _globalKeywords.Clear(); _globalFloats.Clear(); RenderTexture.active = null; Font.ResetGlobals(); }
 
         public static void SetGlobalFloat(string name, float value) { _globalFloats[name] = value; }
         public static float GetGlobalFloat(string name) { float v; return _globalFloats.TryGetValue(name, out v) ? v : 0f; }

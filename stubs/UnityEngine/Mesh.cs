@@ -1,4 +1,4 @@
-/* Stands in for Unity's Mesh: vertex, index and colour data held in arrays (getters hand out copies, as the engine does). */
+/* Stands in for Unity's Mesh: vertex, index and colour data held in arrays; getters hand out copies, and setting triangles checks them against the vertices and recalculates the bounds, as the engine does. */
 using System.Collections.Generic;
 using System.Linq;
 
@@ -27,7 +27,6 @@ namespace UnityEngine
         public Vector2[] uv { get { return Copy(_uv); } set { _uv = Copy(value); } }
         public Bounds bounds { get { return _bounds; } }
 
-        /* Setting triangles checks them against the vertices and recalculates the bounds, as the engine does. */
         public int[] triangles { get { return Copy(_triangles); } set { SetTriangles(value, 0); } }
 
         public void SetVertices(List<Vector3> inVertices) { vertices = inVertices?.ToArray(); }

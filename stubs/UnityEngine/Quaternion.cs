@@ -20,13 +20,12 @@ namespace UnityEngine
             get
             {
                 Matrix4x4 m = Matrix4x4.Rotate(this);
-                float sx = Mathf.Clamp(-m.m12, -1f, 1f);
-                float ex = Mathf.Asin(sx), ey, ez;
-                if (Mathf.Abs(sx) < 0.9999f) { ey = Mathf.Atan2(m.m02, m.m22); ez = Mathf.Atan2(m.m10, m.m11); }
+                float cx = Mathf.Sqrt(m.m10 * m.m10 + m.m11 * m.m11);
+                float ex = Mathf.Atan2(-m.m12, cx), ey, ez;
+                if (cx > 1E-05f) { ey = Mathf.Atan2(m.m02, m.m22); ez = Mathf.Atan2(m.m10, m.m11); }
                 else { ey = Mathf.Atan2(-m.m20, m.m00); ez = 0f; }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }

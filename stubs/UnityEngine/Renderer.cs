@@ -1,4 +1,4 @@
-/* Stands in for Unity's renderers (Renderer, MeshRenderer, SpriteRenderer, LineRenderer, ParticleSystemRenderer), MeshFilter and UnityEngine.Rendering's modes: they hold their settings and draw nothing. */
+/* Stands in for Unity's renderers (Renderer, MeshRenderer, SpriteRenderer, LineRenderer, ParticleSystemRenderer), MeshFilter and UnityEngine.Rendering's modes: they hold their settings and draw nothing. Renderer.material and MeshFilter.mesh hand out the component's own copy on first use, as the engine does. */
 namespace UnityEngine.Rendering
 {
     public enum ReflectionProbeUsage { Off = 0, BlendProbes = 1, BlendProbesAndSkybox = 2, Simple = 3 }
@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public Material sharedMaterial { get; set; }
 
-        /* The first use hands out this renderer's own copy of the shared material, as the engine does. */
         public Material material
         {
             get
@@ -69,7 +68,6 @@ namespace UnityEngine
 
         public Mesh sharedMesh { get { return _mesh; } set { _mesh = value; } }
 
-        /* The first use hands out this filter's own copy of the shared mesh (a new empty mesh when none), as the engine does. */
         public Mesh mesh
         {
             get

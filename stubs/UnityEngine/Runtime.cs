@@ -10,16 +10,14 @@ namespace UnityEngine
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian = 18, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97 }
+	public enum KeyCode { None = 0, A = 97 }
 
 	public static class Time
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
 
@@ -27,13 +25,12 @@ namespace UnityEngine
 		{
 			frameCount++;
 			unscaledDeltaTime = dt;
-			deltaTime = dt * timeScale;
-			unscaledTime += dt;
+			deltaTime = dt;
 			realtimeSinceStartup += dt;
 			time += deltaTime;
 		}
 
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; fixedDeltaTime = 0.02f; frameCount = 0; }
 	}
 
 	public static class Application
@@ -68,29 +65,21 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public static class Input
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static Touch[] touches => EngineHost.Touches.ToArray();
-		public static int touchCount => EngineHost.Touches.Count;
-		public static Touch GetTouch(int index) { return EngineHost.Touches[index]; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 	}
 
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
-		public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+		static readonly Dictionary<string, string> _values = new Dictionary<string, string>();
+		public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { _values[key] = value; }
-		public static int GetInt(string key, int defaultValue = 0) { return _values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static void SetInt(string key, int value) { _values[key] = value; }
-		public static bool HasKey(string key) { return _values.ContainsKey(key); }
-		public static void DeleteKey(string key) { _values.Remove(key); }
 		public static void DeleteAll() { _values.Clear(); }
 		public static void Save() { }
 	}
@@ -155,6 +144,5 @@ namespace UnityEngine
 		static readonly System.Random _random = new System.Random();
 		public static float value => (float)_random.NextDouble();
 		public static int Range(int minInclusive, int maxExclusive) { return maxExclusive <= minInclusive ? minInclusive : _random.Next(minInclusive, maxExclusive); }
-		public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive); }
 	}
 }

@@ -1,4 +1,4 @@
-/* Stands in for Unity's Texture, Texture2D, RenderTexture and Graphics: textures hold their pixels on the CPU side; nothing is drawn on a GPU. */
+/* Stands in for Unity's Texture, Texture2D, RenderTexture and Graphics: textures hold their pixels on the CPU side (ReadPixels copies from the active render texture, EncodeToPNG writes a real RGBA PNG); no shader runs. */
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -37,7 +37,6 @@ namespace UnityEngine
 
         public Color32[] GetPixels32() { return _pixels.Select(c => (Color32)c).ToArray(); }
 
-        /* Copies the rect from the active render texture (or the blank screen when none is active) to (destX, destY); a format without alpha keeps it at 1. */
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
         {
             RenderTexture rt = RenderTexture.active;
@@ -53,7 +52,6 @@ namespace UnityEngine
                 }
         }
 
-        /* A real PNG (8-bit RGBA, rows top to bottom) of the texture's pixels. */
         public byte[] EncodeToPNG()
         {
             var raw = new MemoryStream();
@@ -108,7 +106,6 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        /* Copies source to dest; no shader runs, so the material leaves the pixels as they are. */
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
             if (source != null && dest != null && source != dest) Array.Copy(source._pixels, dest._pixels, Math.Min(source._pixels.Length, dest._pixels.Length));

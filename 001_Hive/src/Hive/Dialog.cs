@@ -62,7 +62,7 @@ namespace Hive
             {
                 SoundManager.Instance.PlaySfx(sfxs[Help.Random.Next(0, sfxs.Count)]);
             }
-            _content.localScale = Vector3.zero;
+            _content.localScale = new Vector3(0f, 0f, 1f);
             _content.RunTween(new Sequence(
                 new EaseExponentialOut(new ScaleTo(1f, 1f, ANIMATION_TIME)),
                 new InvokeAction(onCompleted)));

@@ -1,8 +1,9 @@
 /*
- * Reaches the store's Java billing class. At launch it asks the store which products are owned and
- * marks the subscriptions active or lapsed; a purchase or a restore does the same for what the
- * store answers. Each purchase result goes to the billing join points, and SubscriptionsChanged is
- * raised with the active subscriptions whenever the store has answered.
+ * Reaches the store's Java billing class. When the app launches (after every plugin has run) it
+ * asks the store which products are owned and marks the subscriptions active or lapsed; a
+ * purchase or a restore does the same for what the store answers. Each purchase result goes to
+ * the billing join points, and SubscriptionsChanged is raised with the active subscriptions
+ * whenever the store has answered.
  */
 using System;
 using System.Collections.Generic;
@@ -26,6 +27,11 @@ namespace Hive.InAppPurchases
         {
             _products = settings.Products;
             _billing = new AndroidJavaClass(BILLING_CLASS);
+            HiveFoundation.Instance.Launch += QueryPurchases;
+        }
+
+        private static void QueryPurchases()
+        {
             _billing.CallStatic("queryPurchases", new BillingListener((code, ids, times, receipt, signature) =>
             {
                 if (code == InAppResultCodes.Ok)

@@ -1234,11 +1234,16 @@ namespace Hive.PellaVik
 				{
 					_showCrossPromoRoutine = StartCoroutine(ShowCrossPromoRoutine(delay, loadingTimeout));
 				}
+				else
+				{
+					isCrossPromoShowing = false;
+				}
 				return;
 			}
 
 			if (!CanShowCrossPromo)
 			{
+				isCrossPromoShowing = false;
 				return;
 			}
 			
