@@ -177,6 +177,19 @@ public class HostTests
     }
 
     [Fact]
+    public void Quit_SavesThePlayer()
+    {
+        EngineHost.Reset();
+        Launch();
+        StorageFileSingleton<Player>.Instance.FinishedCount = 9;
+        string file = PlayerFile;
+
+        EngineHost.Quit();
+
+        Assert.Contains("\"FinishedCount\":9", File.ReadAllText(file));
+    }
+
+    [Fact]
     public void Resume_ContinuesTheSeanceWithinFiveMinutesAndStartsANewOneAfter()
     {
         EngineHost.Reset();

@@ -206,6 +206,28 @@ public class ScenesTests
     }
 
     [Fact]
+    public void GalleryMenu_HidesGalleryUnderSettings_AndClosingShowsItAgain()
+    {
+        EngineHost.Reset();
+        App.Launch();
+        WidgetsTests.GalleryScene(new List<ArtworkData> { Scenes.Artwork("Art5", 2) });
+        Scenes.Settings();
+        SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Gallery"));
+        EngineHost.RunSeconds(2);
+        var gallery = Scenes.RootOf<Gallery>("Gallery");
+
+        Scenes.Tap(Scenes.Get<ScaleButton>(gallery, "_menuButton"));
+        EngineHost.RunSeconds(2);
+        Assert.False(gallery.gameObject.activeSelf);
+        var settings = Scenes.RootOf<Settings>("Settings");
+
+        Scenes.Tap(Scenes.Get<Button>(settings, "_closeButton"));
+        EngineHost.RunSeconds(2);
+        Assert.True(gallery.gameObject.activeSelf);
+        Assert.False(Scenes.Loaded("Settings").IsValid());
+    }
+
+    [Fact]
     public void InTransition_AnimatesRootThenHandsData_AndFinishesOnlyOnCallback()
     {
         EngineHost.Reset();

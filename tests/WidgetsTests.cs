@@ -128,14 +128,10 @@ public class WidgetsTests
         return Scenes.Get<Component>(tile, label).gameObject.activeSelf;
     }
 
-    [Fact]
-    public void Gallery_ListsEveryArtwork_MyWorksOnlyTheEdited_AndTabsSwitch()
+    // The "Gallery" scene over a library of the given artworks: banners, the two scroll views, the
+    // tabs and the menu button (top right).
+    internal static void GalleryScene(List<ArtworkData> arts)
     {
-        EngineHost.Reset();
-        Launch();
-        var arts = new List<ArtworkData> { Art("A"), Art("B", big: true), Art("C", ArtworkType.Premium), Art("D") };
-        Save(arts[1], 1);
-        Save(arts[3], 0);
         EngineHost.Resources["Library/MeshLibrary"] = () =>
         {
             var library = ScriptableObject.CreateInstance<MeshLibrary>();
@@ -167,6 +163,17 @@ public class WidgetsTests
             foreach (var rect in new[] { "_frame", "_top", "_bottom" })
                 Scenes.Set(gallery, rect, Scenes.Child<RectTransform>(gallery, rect));
         };
+    }
+
+    [Fact]
+    public void Gallery_ListsEveryArtwork_MyWorksOnlyTheEdited_AndTabsSwitch()
+    {
+        EngineHost.Reset();
+        Launch();
+        var arts = new List<ArtworkData> { Art("A"), Art("B", big: true), Art("C", ArtworkType.Premium), Art("D") };
+        Save(arts[1], 1);
+        Save(arts[3], 0);
+        GalleryScene(arts);
 
         SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Gallery"));
         EngineHost.RunSeconds(2);
@@ -182,10 +189,11 @@ public class WidgetsTests
         Assert.False(Label(gallery[0], "_premiumLabel"));
 
         var toMyWorks = Scenes.Get<SelectScaleButton>(opened, "_toMyWorks");
-        Assert.False(toMyWorks.Selected);
+        var toGallery = Scenes.Get<SelectScaleButton>(opened, "_toGallery");
         Scenes.Tap(toMyWorks);
-        Assert.True(toMyWorks.Selected);
-        Assert.False(Scenes.Get<SelectScaleButton>(opened, "_toGallery").Selected);
+        Assert.True(toMyWorks.Selected && !toGallery.Selected);
+        Scenes.Tap(toGallery);
+        Assert.True(toGallery.Selected && !toMyWorks.Selected);
     }
 
     [Fact]

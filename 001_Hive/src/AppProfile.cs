@@ -39,16 +39,16 @@ public class AppProfile
 
     private readonly GooglePlayAppProfile _googlePlay = new GooglePlayAppProfile
     {
-        SharedFilesProviderAuthorities = "com.veltano.polyartbook.fileprovider",
+        SharedFilesProviderAuthorities = "example.veltano.polyartbook.fileprovider",
     };
 
-    public string BundleId = "com.veltano.polyartbook";
+    public string BundleId = "example.veltano.polyartbook";
 
     public string ProductVersion = "1.0";
 
     public InAppPurchasesExtension InAppPurchases = new InAppPurchasesExtension();
 
-    public PellaVikExtension PellaVik = new PellaVikExtension();
+    public PellaVikExtension PellaVik = new PellaVikExtension { AppLovinSettings = { Enabled = true } };
 
     public string GetApplicationPageUrl(AppUrlType urlType = AppUrlType.PlatformDefault, string appId = null)
     {

@@ -46,6 +46,7 @@ namespace UnityEngine
 			_resources.Clear();
 			_touches.Clear();
 			PlayerPrefs.DeleteAll();
+			Shader.ResetGlobals();
 			GUIUtility.systemCopyBuffer = "";
 			Time.Reset();
 			Screen.width = 1080;

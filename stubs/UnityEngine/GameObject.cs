@@ -14,7 +14,7 @@ namespace UnityEngine
 		Transform _transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			_scene = SceneManager.ActiveData;
@@ -22,7 +22,6 @@ namespace UnityEngine
 			_transform._gameObject = this;
 			_components.Add(_transform);
 			_scene.Roots.Add(this);
-			foreach (var t in components) AddComponent(t);
 		}
 
 		public Transform transform => _transform;
