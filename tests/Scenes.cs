@@ -215,10 +215,12 @@ public static class Scenes
 
 public static class App
 {
-    // Starts the game as its first scene would (the splash screen is a plain one here).
+    // Starts the game as its first scene would (the splash screen and the subscription offer made
+    // at start are plain screens here).
     public static void Launch()
     {
         Scenes.Plain("Splash");
+        Scenes.Plain("SubscribeDialog");
         new GameObject("AppDelegate").AddComponent<AppDelegate>();
         EngineHost.RunFrames(3);
     }

@@ -211,6 +211,7 @@ public class ScenesTests
         EngineHost.Reset();
         App.Launch();
         WidgetsTests.GalleryScene(new List<ArtworkData> { Scenes.Artwork("Art5", 2) });
+        EngineHost.Resources["Prefabs/Gallery/NoWorksMessage"] = () => new GameObject("NoWorksMessage");
         Scenes.Settings();
         SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Gallery"));
         EngineHost.RunSeconds(2);

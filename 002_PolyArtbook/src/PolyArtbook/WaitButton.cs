@@ -51,7 +51,7 @@ namespace PolyArtbook
 
         protected virtual bool OnPressRequirement()
         {
-            return !_activeWaiter;
+            return _activeWaiter;
         }
 
         protected override void Awake()

@@ -1,7 +1,8 @@
 /*
  * The screen that covers the game while a store call runs. Show and Hide may come before the
- * screen has loaded; it then closes as soon as it loads. AlertAndHide hides it and tells the
- * player the message, calling back once the message is dismissed (at once when there is none).
+ * screen has loaded; a screen no longer wanted then closes as soon as it loads. AlertAndHide
+ * hides it and tells the player the message, calling back once the message is dismissed (at
+ * once when there is none).
  */
 using System;
 using Hive;
@@ -13,14 +14,13 @@ namespace PolyArtbook
 	{
 		private static WaitingScreen _instance;
 		private static bool _shown;
-		private static bool _loading;
 
 		public static void Show()
 		{
+			if (_shown) return;
 			_shown = true;
-			if (_instance == null && !_loading)
+			if (_instance == null)
 			{
-				_loading = true;
 				Open("WaitingScreen", null, null);
 			}
 		}
@@ -57,11 +57,13 @@ namespace PolyArtbook
 
 		protected override void OnShow(object data)
 		{
-			_loading = false;
-			_instance = this;
-			if (!_shown)
+			if (_shown && _instance == null)
 			{
-				Hide();
+				_instance = this;
+			}
+			else
+			{
+				Close(null);
 			}
 		}
 	}
