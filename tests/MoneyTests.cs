@@ -22,7 +22,7 @@ public class MoneyTests
 {
     // A fresh app run: static listeners left by earlier runs in this process are dropped (a device
     // starts a new process), the Java stand-ins forget their records, and the store is unpaid.
-    private static void Launch()
+    internal static void Launch()
     {
         foreach (var type in new[] { typeof(AdvertisingManager), typeof(LLIronSourceManager), typeof(LLAdmobManager), typeof(LLTapdaqManager),
                                      typeof(LLCrossPromoManager), typeof(LLAppLovinManager), typeof(InAppPurchases) })

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Hive;
 using Hive.IO.StorageFiles;
 using PolyArtbook;
@@ -35,7 +34,7 @@ public class WidgetsTests
     // subscription offer that the game makes at start closed.
     private static void Launch()
     {
-        typeof(MoneyTests).GetMethod("Launch", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        MoneyTests.Launch();
         Events.Events.Clear();
         DialogScene<MessageDialog>("MessageDialog", new[] { "_okButton", "_cancelButton" }, "_message", "_okButtonLabel", "_cancelButtonLabel");
         DialogScene<SubscribeDialog>("SubscribeDialog", new[] { "_weekButton", "_monthButton", "_yearButton", "_closeButton" });
