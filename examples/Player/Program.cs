@@ -25,6 +25,7 @@ public static class Program
         foundation.SeanceStart += () => Console.WriteLine("SeanceStart");
         foundation.Pause += () => Console.WriteLine("Pause");
         foundation.Quit += () => Console.WriteLine("Quit");
+        Hive.InAppPurchases.InAppPurchases.SubscriptionsChanged += active => Console.WriteLine("store answered, active subscriptions: " + active.Length);
 
         new GameObject("AppDelegate").AddComponent<AppDelegate>();
         Console.WriteLine("host built and run: " + foundation.Started);
@@ -43,6 +44,8 @@ public static class Program
         Console.WriteLine("language: " + SmartLocalization.LanguageManager.Instance.LoadedLanguage);
 
         EngineHost.Pause(true);
+        var saved = new FileInfo(Path.Combine(foundation.InternalStoragePath, "Player.json"));
+        Console.WriteLine("progress saved: " + saved.Exists + " at " + saved.LastWriteTimeUtc.ToString("HH:mm:ss"));
         EngineHost.Pause(false);
         EngineHost.Quit();
         foreach (var call in Notifications.Calls)
