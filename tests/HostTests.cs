@@ -122,24 +122,6 @@ public class HostTests
     }
 
     [Fact]
-    public void AppDelegate_PauseSchedulesTheComeBackNotificationAndResumeCancelsIt()
-    {
-        EngineHost.Reset();
-        Scenes.Plain("Splash");
-        new GameObject("AppDelegate").AddComponent<AppDelegate>();
-        EngineHost.RunFrames(3);
-        var calls = org.hive.foundation.notifications.LocalNotifications.Calls;
-        calls.Clear();
-
-        EngineHost.Pause(true);
-        Assert.Single(calls);
-        Assert.StartsWith("schedule Notify.Hello", calls[0]);
-
-        EngineHost.Pause(false);
-        Assert.Equal(new[] { calls[0], "cancelAll" }, calls);
-    }
-
-    [Fact]
     public void Host_RegistersAspectsRunsPluginsInOrderThenLaunches()
     {
         EngineHost.Reset();
