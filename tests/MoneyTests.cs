@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Assets.Plugins.Hive.InAppPurchases.Scripts.Aop.JoinPoints;
+using Hive;
+using Hive.AopParadigm;
 using Hive.InAppPurchases;
+using Hive.InAppPurchases.Aop.JoinPoints;
 using Hive.IO.StorageFiles;
 using Hive.PellaVik;
 using PolyArtbook;
@@ -336,5 +340,27 @@ public class MoneyTests
 
         AdsHelper.ShowCrossPromo();
         Assert.Single(Tapdaq.Calls);
+    }
+
+    class BillingListener : IAopAspect, IOnBillingProductPurchaseJP, IOnBillingProductReasonablePurchaseJP
+    {
+        public readonly List<string> Log = new List<string>();
+        public string Id { get { return "billing"; } }
+        public void OnRegister() { }
+        public void OnBillingProductPurchase(InAppEventArgs purchaseResult) { Log.Add("purchase " + purchaseResult.Succeeded); }
+        public void OnBillingProductReasonablePurchase(InAppEventArgs purchaseResult, string reasonKind) { Log.Add(reasonKind + " " + purchaseResult.Succeeded); }
+    }
+
+    [Fact]
+    public void Purchase_ReachesBothBillingJoinPointsWithItsResult()
+    {
+        EngineHost.Reset();
+        Billing.Charge = id => false;
+        var listener = new BillingListener();
+        HiveFoundation.CreateHost().AddInAppPurchase(InAppProducts.All).AddAopAspects(listener).BuildAndRun();
+
+        InAppPurchases.PurchaseProduct(InAppProducts.YearlySubscription, "payload", null);
+
+        Assert.Equal(new[] { "purchase False", "payload False" }, listener.Log);
     }
 }

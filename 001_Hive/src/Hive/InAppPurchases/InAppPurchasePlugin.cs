@@ -1,5 +1,5 @@
 /*
- * Wraps the in-app purchase settings as a host plugin. It declares the purchase join point,
+ * Wraps the in-app purchase settings as a host plugin. It declares the two purchase join points,
  * declares no locked join points, and passes the settings to InAppPurchases.Run when the host runs
  * it.
  */
@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using Hive.AopParadigm;
 using Hive.InAppPurchases;
 using Hive.InAppPurchases.Aop.JoinPoints;
+using Assets.Plugins.Hive.InAppPurchases.Scripts.Aop.JoinPoints;
 
 namespace Hive.InAppPurchases
 {
@@ -29,8 +30,7 @@ namespace Hive.InAppPurchases
 
         public IEnumerable<IAopJoinPointDefinition> GetAopJoinPoints()
         {
-            // Only the purchase join point is declared here.
-            return new[] { new OnBillingProductPurchaseJPD() };
+            return new IAopJoinPointDefinition[] { new OnBillingProductPurchaseJPD(), new OnBillingProductReasonablePurchaseJPD() };
         }
 
         public IEnumerable<IAopJoinPointDefinition> GetAopLockedJoinPoints()
