@@ -75,24 +75,31 @@ public static class Scenes
         return Loaded(sceneName).GetRootComponent<T>();
     }
 
+    // A finger's touch in its phase, fed for one frame.
+    public static void Touch(int finger, Vector2 position, TouchPhase phase)
+    {
+        EngineHost.Touches.RemoveAll(t => t.fingerId == finger);
+        EngineHost.Touches.Add(new Touch { fingerId = finger, position = position, phase = phase });
+        EngineHost.RunFrame();
+    }
+
     // Taps the button's centre: a touch begins, then ends a frame later.
     public static void Tap(Component button)
     {
         Vector2 position = Game.Instance.WorldCamera.WorldToScreenPoint(button.transform.position);
-        EngineHost.Touches.Add(new Touch { fingerId = 7, position = position, phase = TouchPhase.Began });
-        EngineHost.RunFrame();
-        EngineHost.Touches[0] = new Touch { fingerId = 7, position = position, phase = TouchPhase.Ended };
-        EngineHost.RunFrame();
+        Touch(7, position, TouchPhase.Began);
+        Touch(7, position, TouchPhase.Ended);
     }
 
-    // Drags a gesture so that its object moves by worldDelta (1 world unit per pixel at 1080x1920).
-    public static void Drag(Gesture gesture, Vector2 worldDelta)
+    // A finger put down at a world point, moved a frame at a time by worldDelta (1 world unit per
+    // pixel at 1080x1920) and lifted in a later frame.
+    public static void Drag(Vector2 from, Vector2 worldDelta)
     {
-        var start = new Vector2(500, 300);
-        gesture.BeginTouch(3, start);
-        gesture.MoveTouch(3, start + Vector2.one);
-        gesture.MoveTouch(3, start + Vector2.one + worldDelta);
-        gesture.EndTouch(3);
+        Vector2 start = Game.Instance.WorldCamera.WorldToScreenPoint(from);
+        Touch(3, start, TouchPhase.Began);
+        Touch(3, start + Vector2.one, TouchPhase.Moved);
+        Touch(3, start + Vector2.one + worldDelta, TouchPhase.Moved);
+        Touch(3, start + Vector2.one + worldDelta, TouchPhase.Ended);
     }
 
     // A mesh of count triangles in a row, each its own polygon (normal.x = its 1-based index).
@@ -225,9 +232,12 @@ public static class App
         EngineHost.RunFrames(3);
     }
 
-    // Drops a belt piece so that it lands at a world point (pieces ride 250 units above the finger).
+    // Drags a belt piece by a finger put down inside it so that it lands at a world point (pieces
+    // ride 250 units above the finger).
     public static void DropAt(Polygon piece, Vector2 world)
     {
-        Scenes.Drag(piece.Gesture, world - (Vector2)piece.transform.position - new Vector2(0, 250));
+        var points = ((PolygonCollider2D)piece.Collider).points;
+        var inside = piece.transform.TransformPoint(points.Aggregate(Vector2.zero, (sum, p) => sum + p) / points.Length);
+        Scenes.Drag(inside, world - (Vector2)piece.transform.position - new Vector2(0, 250));
     }
 }

@@ -155,13 +155,16 @@ public class ScenesTests
         Assert.True(gameplay.PuzzleGestureTarget.Collider.enabled);
         Assert.False(gameplay.Belt.Polygons[0].Collider.enabled);
 
-        var pinch = gameplay.PuzzleGestureTarget.Touch;
-        pinch.BeginTouch(1, new Vector2(400, 900));
-        pinch.BeginTouch(2, new Vector2(600, 900));
-        pinch.MoveTouch(1, new Vector2(350, 900));
-        pinch.MoveTouch(2, new Vector2(700, 900));
-        pinch.EndTouch(1);
-        pinch.EndTouch(2);
+        var phases = new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended };
+        for (int i = 0; i < phases.Length; i++)
+        {
+            var phase = phases[i];
+            var spread = 100 + 50 * Math.Min(i, 2);
+            EngineHost.Touches.Clear();
+            EngineHost.Touches.Add(new Touch { fingerId = 1, position = new Vector2(500 - spread, 900), phase = phase });
+            EngineHost.Touches.Add(new Touch { fingerId = 2, position = new Vector2(500 + spread, 900), phase = phase });
+            EngineHost.RunFrame();
+        }
         EngineHost.RunSeconds(1);
 
         Assert.True(player.TutorialIsShown);

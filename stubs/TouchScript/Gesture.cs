@@ -3,8 +3,9 @@
  * TouchPoint, TouchLayer). A gesture takes the touches that a test feeds through BeginTouch,
  * MoveTouch, EndTouch and CancelTouch, or that begin on its object's 2D collider (Input.touches
  * each frame, seen through Camera.main or else the first camera; the nearest object takes the
- * touch). The first move raises Began, later moves Changed, and the last touch lifted Ended
- * (Failed when it never moved).
+ * touch; none while that camera's eventMask leaves out the object's layer). The first move raises
+ * Began, later moves Changed, and the last touch lifted Ended (Failed when it never moved). A
+ * gesture whose object is disabled or destroyed under a finger is Cancelled.
  */
 using System;
 using System.Collections.Generic;
@@ -74,6 +75,12 @@ namespace TouchScript.Gestures
         public void CancelTouch(int id)
         {
             Release(id, GestureState.Cancelled);
+        }
+
+        private void OnDisable()
+        {
+            foreach (var touch in _touches.ToArray())
+                CancelTouch(touch.Id);
         }
 
         protected virtual void OnMoved() { }
@@ -152,7 +159,8 @@ namespace TouchScript.Gestures
         private bool Hits(Vector2 position)
         {
             var collider = GetComponent<Collider2D>();
-            return collider != null && collider.enabled && collider.OverlapPoint(ScreenToWorld(position));
+            var camera = EventCamera();
+            return collider != null && collider.enabled && (camera == null || (camera.eventMask & (1 << gameObject.layer)) != 0) && collider.OverlapPoint(ScreenToWorld(position));
         }
 
         private static Gesture Topmost(Vector2 position)
@@ -160,11 +168,14 @@ namespace TouchScript.Gestures
             return FindObjectsOfType<Gesture>().Where(g => g.isActiveAndEnabled && g.Hits(position)).OrderBy(g => g.transform.position.z).First();
         }
 
+        private static Camera EventCamera()
+        {
+            return Camera.main ?? FindObjectOfType<Camera>();
+        }
+
         protected static Vector3 ScreenToWorld(Vector2 position)
         {
-            var camera = Camera.main;
-            if (camera == null)
-                camera = FindObjectOfType<Camera>();
+            var camera = EventCamera();
             return camera != null ? camera.ScreenToWorldPoint(position) : (Vector3)position;
         }
     }
