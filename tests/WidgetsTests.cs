@@ -227,6 +227,25 @@ public class WidgetsTests
     }
 
     [Fact]
+    public void GalleryTile_SecondTapDuringTheSwitch_OpensOnePaintingOnly()
+    {
+        EngineHost.Reset();
+        Launch();
+        GalleryScene(new List<ArtworkData> { Art("A") });
+        SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Gallery"));
+        EngineHost.RunSeconds(2);
+        var tile = Scenes.Get<ScrollView>(Open<Gallery>("Gallery"), "_galleryScrollView").content.GetComponentsInChildren<PreviewButton>(true)[0];
+
+        Scenes.Tap(Scenes.Get<Button>(tile, "_button"));
+        EngineHost.RunSeconds(0.15f);
+        Scenes.Tap(Scenes.Get<Button>(tile, "_button"));
+        EngineHost.RunSeconds(2);
+
+        var scenes = Enumerable.Range(0, UnityEngine.SceneManagement.SceneManager.sceneCount).Select(UnityEngine.SceneManagement.SceneManager.GetSceneAt);
+        Assert.Single(scenes, scene => scene.isLoaded && scene.name.StartsWith("Gameplay"));
+    }
+
+    [Fact]
     public void SocialTile_CancelKeepsTheLock_FollowOpensTheLinkAndUnlocks()
     {
         EngineHost.Reset();

@@ -3,7 +3,8 @@
  * SceneTransition, and Update advances every registered one. Once a transition reports Finished,
  * Update disables its root animator if requested, fires its completion callback and drops it.
  * Scenes loaded additively are renamed once after loading, and every scene unload triggers
- * Resources.UnloadUnusedAssets. SwitchScene chains an out transition and an in transition through
+ * Resources.UnloadUnusedAssets. While a transition that disables touch runs, the world camera
+ * lets no touch events through. SwitchScene chains an out transition and an in transition through
  * Completed handlers to set their order.
  */
 using System.Collections.Generic;
@@ -82,6 +83,8 @@ namespace Hive
                     i++;
                 }
             }
+
+            Game.Instance.WorldCamera.eventMask = _activeTransitions.Exists(t => t.DisableTouch) ? 0 : -1;
         }
 
         /// <summary>

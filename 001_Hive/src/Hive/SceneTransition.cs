@@ -29,6 +29,7 @@ namespace Hive
         public string SceneName { get; set; }
         public AsyncOperation LoadingOperation { get; set; }
         public bool SceneRenamed { get; set; }
+        public bool DisableTouch { get; private set; }
 
         public Scene Scene { get { return _scene; } }
         public RootObject Root { get { return _root; } }
@@ -44,6 +45,7 @@ namespace Hive
             SceneName = sceneName;
             _data = data;
             _sfx = sfx;
+            DisableTouch = disableTouch;
             if (onCompleted != null)
                 Completed += onCompleted;
         }

@@ -1,7 +1,8 @@
 /*
  * A touch button: a touch that begins and ends over its Collider2D (seen through the world
  * camera) raises OnPressed. Where buttons overlap, the one enabled last (the newest screen) takes
- * the touch. A press plays one of Game.DefaultButtonSfxs.
+ * the touch, and none reaches it while the world camera's eventMask leaves out its layer. A press
+ * plays one of Game.DefaultButtonSfxs.
  */
 using System;
 using System.Collections.Generic;
@@ -69,7 +70,8 @@ namespace PolyArtbook
 		private bool Contains(Vector2 screenPosition)
 		{
 			var collider = Collider;
-			return collider && collider.enabled && collider.OverlapPoint(Game.Instance.WorldCamera.ScreenToWorldPoint(screenPosition));
+			var camera = Game.Instance.WorldCamera;
+			return collider && collider.enabled && (camera.eventMask & (1 << gameObject.layer)) != 0 && collider.OverlapPoint(camera.ScreenToWorldPoint(screenPosition));
 		}
 
 		protected virtual void OnTouchDown()
