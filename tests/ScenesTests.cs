@@ -137,6 +137,12 @@ public class ScenesTests
         Assert.Equal(2, gameplay.Belt.Count);
         Assert.Equal(new[] { 0f, 0f }, state.Progress);
         Assert.True(gameplay.PuzzleGestureTarget.Collider.enabled);
+
+        EngineHost.RunSeconds(3);
+        Assert.True(gameplay.BackButton.gameObject.activeSelf);
+        Scenes.Tap(gameplay.BackButton);
+        EngineHost.RunSeconds(2);
+        Assert.NotNull(Scenes.RootOf<SceneScreen>("Gallery"));
     }
 
     [Fact]

@@ -1,13 +1,17 @@
 /*
  * Tween target over a GameObject's transform. Its Color is a tk2d sprite's or a TextLabel's on
- * the same object unless a subclass overrides it. The tweens run in the object's TweenRunner.
+ * the same object unless a subclass overrides it. Its tweens run in the game-wide TweenRunner,
+ * whether or not the object is active, until it is destroyed.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Tween
 {
 	public class TweenTarget : MonoBehaviour, ITarget
 	{
+		internal readonly List<BaseTween> Tweens = new List<BaseTween>();
+
 		public Vector3 Scale { get { return transform.localScale; } set { transform.localScale = value; } }
 		public Vector3 Position { get { return transform.position; } set { transform.position = value; } }
 		public Vector3 LocalPosition { get { return transform.localPosition; } set { transform.localPosition = value; } }
@@ -35,46 +39,57 @@ namespace Tween
 
 		public void RunTween( BaseTween tween, TimeMode timeMode = TimeMode.Default )
 		{
-			var runner = GetComponent<TweenRunner>();
-			if (runner == null) runner = gameObject.AddComponent<TweenRunner>();
 			tween.TimeMode = timeMode;
 			tween.Start(this);
-			runner.Tweens.Add(tween);
+			Tweens.Add(tween);
+			TweenRunner.Add(this);
 		}
 
 		public void StopTween( BaseTween tween )
 		{
-			var runner = GetComponent<TweenRunner>();
-			if (runner != null) runner.Tweens.Remove(tween);
+			Tweens.Remove(tween);
 		}
 
 		public void StopTween( int tag )
 		{
-			var runner = GetComponent<TweenRunner>();
-			if (runner != null) runner.Tweens.RemoveAll(x => x.Tag == tag);
+			Tweens.RemoveAll(x => x.Tag == tag);
 		}
 
 		public void StopAllTweens()
 		{
-			var runner = GetComponent<TweenRunner>();
-			if (runner != null) runner.Tweens.Clear();
+			Tweens.Clear();
 		}
 	}
 
 	internal class TweenRunner : MonoBehaviour
 	{
-		internal readonly System.Collections.Generic.List<BaseTween> Tweens = new System.Collections.Generic.List<BaseTween>();
+		private static TweenRunner _instance;
+
+		private readonly List<TweenTarget> _targets = new List<TweenTarget>();
+
+		internal static void Add( TweenTarget target )
+		{
+			if (_instance == null)
+				_instance = Game.InitSingleton<TweenRunner>();
+			if (!_instance._targets.Contains(target))
+				_instance._targets.Add(target);
+		}
 
 		private void Update()
 		{
-			foreach (var tween in Tweens.ToArray())
+			_targets.RemoveAll(target => target == null);
+			foreach (var target in _targets.ToArray())
 			{
-				if (!Tweens.Contains(tween))
-					continue;
-				tween.Step(tween.TimeMode == TimeMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
-				if (tween.IsDone)
-					Tweens.Remove(tween);
+				foreach (var tween in target.Tweens.ToArray())
+				{
+					if (!target.Tweens.Contains(tween))
+						continue;
+					tween.Step(tween.TimeMode == TimeMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+					if (tween.IsDone)
+						target.Tweens.Remove(tween);
+				}
 			}
+			_targets.RemoveAll(target => target == null || target.Tweens.Count == 0);
 		}
 	}
 }
