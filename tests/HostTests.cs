@@ -107,6 +107,7 @@ public class HostTests
         EngineHost.Reset();
         Scenes.Plain("Splash");
         org.hive.foundation.Foundation.Started = false;
+        Fabric.Runtime.Fabric.Started = false;
         var log = Record(HiveFoundation.Instance);
 
         new GameObject("AppDelegate").AddComponent<AppDelegate>();
@@ -117,6 +118,7 @@ public class HostTests
         Assert.True(HiveFoundation.Instance.NativeStarted);
         Assert.True(org.hive.foundation.Foundation.Started);
         Assert.True(FB.IsInitialized);
+        Assert.True(Fabric.Runtime.Fabric.Started);
         Assert.Equal(!StorageFileSingleton<Player>.Instance.BgmEnabled, SoundManager.Instance.MuteMusic);
         Assert.True(Scenes.Loaded("Splash").isLoaded);
     }

@@ -31,6 +31,7 @@ public static class Program
         Console.WriteLine("host built and run: " + foundation.Started);
         Console.WriteLine("foundation native start: " + org.hive.foundation.Foundation.Started);
         Console.WriteLine("Facebook initialised: " + Facebook.Unity.FB.IsInitialized);
+        Console.WriteLine("Fabric started: " + Fabric.Runtime.Fabric.Started);
         Console.WriteLine("AppsFlyer initialised: " + (com.lllibset.LLAppsflyerManager.LLAppsflyerManager.DevKey != null));
         Console.WriteLine("AppLovin initialised: " + com.lllibset.LLAppLovinManager.LLAppLovinManager.Initialized);
         Console.WriteLine("storage path: " + foundation.InternalStoragePath);

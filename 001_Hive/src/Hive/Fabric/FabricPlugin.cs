@@ -1,5 +1,5 @@
 /*
- * Host plugin of Fabric, whose SDK the game calls for nothing beyond joining the host.
+ * Host plugin that starts Fabric's SDK (its crash reporting).
  */
 namespace Hive.Fabric
 {
@@ -12,6 +12,7 @@ namespace Hive.Fabric
 
         public void Run()
         {
+            global::Fabric.Runtime.Fabric.Initialize();
         }
     }
 
