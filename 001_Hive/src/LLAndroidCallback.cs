@@ -1,7 +1,8 @@
 /*
  * Holds a delegate and a delay and invokes the delegate with arguments given at call time. A
  * negative delay calls it at once, and zero or more schedules it through a coroutine on
- * HiveFoundation.Instance.
+ * HiveFoundation.Instance, waiting in real time, since the game's time stands still while an ad
+ * shows.
  */
 using System;
 using System.Collections;
@@ -36,7 +37,7 @@ public class LLAndroidCallback {
     }
 
     IEnumerator DynamicInvokeCoroutine(float time, params object[] args) {
-        yield return new WaitForSeconds(time);
+        yield return new WaitForSecondsRealtime(time);
         // Checked again after the wait because Setup may have replaced or cleared the delegate in
         // the meantime.
         if (ProxyCallback != null) {

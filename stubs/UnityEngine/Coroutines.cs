@@ -1,4 +1,4 @@
-/* Stands in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, CustomYieldInstruction, AsyncOperation. */
+/* Stands in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, WaitForSecondsRealtime, CustomYieldInstruction, AsyncOperation. */
 using System.Collections;
 using System.Collections.Generic;
 
@@ -42,6 +42,15 @@ namespace UnityEngine
 		public object Current => null;
 		public bool MoveNext() { return keepWaiting; }
 		public virtual void Reset() { }
+	}
+
+	/* Waits in unscaled time; as in the engine, it ends on a later frame, never on the one that asked. */
+	public class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float _until;
+		readonly int _frame;
+		public WaitForSecondsRealtime(float time) { _until = Time.realtimeSinceStartup + time; _frame = Time.frameCount; }
+		public override bool keepWaiting => Time.frameCount == _frame || Time.realtimeSinceStartup < _until;
 	}
 
 	public class AsyncOperation : YieldInstruction

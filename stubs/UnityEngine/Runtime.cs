@@ -19,18 +19,19 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
 			frameCount++;
 			unscaledDeltaTime = dt;
-			deltaTime = dt;
+			deltaTime = dt * timeScale;
 			realtimeSinceStartup += dt;
 			time += deltaTime;
 		}
 
-		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; fixedDeltaTime = 0.02f; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
 	}
 
 	public static class Application
