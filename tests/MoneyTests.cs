@@ -203,10 +203,12 @@ public class MoneyTests
 
         AdsHelper.ShowRewaredVideo("Gallery", r => watched = r);
         Assert.True(GameManager.Instance.IsGamePaused);
+        Assert.Equal(0f, Time.timeScale);
         EngineHost.RunSeconds(0.5f);
 
         Assert.True(watched);
         Assert.False(GameManager.Instance.IsGamePaused);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Equal(new[] { "video" }, IronSource.Calls);
         Assert.Contains(AppsFlyer.Events, e => e.Name == "ironsource_video_show");
     }
@@ -217,11 +219,15 @@ public class MoneyTests
         EngineHost.Reset();
         Launch();
         bool? shown = null;
+        var timeScales = new List<float>();
+        LLIronSourceManager.OnIronSourceInterstitialShow += r => timeScales.Add(Time.timeScale);
 
         Assert.False(AdsHelper.HasInterstitial);
         AdsHelper.ShowInterstitial("PaintIsCompleted", 0f, r => shown = r);
 
         Assert.True(shown);
+        Assert.Equal(new[] { 0f }, timeScales);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Equal(new[] { "request interstitial", "interstitial" }, IronSource.Calls);
         Assert.Equal(1, StatisticsManager.Instance.InterstitialFullWatched);
     }

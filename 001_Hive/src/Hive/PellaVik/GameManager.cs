@@ -1,5 +1,6 @@
 /*
- * Game pause shared by several requesters: the game is paused while any requester holds a pause.
+ * Game pause shared by several requesters: while any requester holds a pause the game's time stands
+ * still (Time.timeScale 0), and it runs again when the last one lets go.
  */
 using System.Collections.Generic;
 
@@ -24,6 +25,7 @@ namespace Hive.PellaVik
             {
                 _pausers.Add(sender);
             }
+            UnityEngine.Time.timeScale = IsGamePaused ? 0f : 1f;
         }
     }
 }
