@@ -4,8 +4,9 @@ using PolyArtbook;
 using UnityEngine;
 using Xunit;
 
-/* The one engine rule the painting rests on that no screen test reaches: a dynamic font whose texture
-   grows moves every glyph and fires Font.textureRebuilt, and the wireframe must re-read its number UVs. */
+/* Engine rules the painting rests on that no screen test reaches: a dynamic font whose texture grows
+   moves every glyph and fires Font.textureRebuilt, and the wireframe must re-read its number UVs; and
+   polygons baked into one mesh are destroyed, and must not take the baked renderer's material with them. */
 public class EngineMathTests
 {
     [Fact]
@@ -29,5 +30,24 @@ public class EngineMathTests
         var uvs = view.MeshFilter.sharedMesh.uv;
         Assert.NotEqual(before, uvs[6]);
         Assert.Equal(new[] { seven.uvTopLeft, seven.uvTopRight, seven.uvBottomRight, seven.uvBottomLeft }, new[] { uvs[6], uvs[7], uvs[8], uvs[9] });
+    }
+
+    [Fact]
+    public void MeshBaker_BakedPolygons_LeaveALiveSharedMaterialOnTheBakedRenderer()
+    {
+        EngineHost.Reset();
+        var baker = new GameObject("Baked").AddComponent<MeshBaker>();
+        foreach (var x in new[] { 0, 100 })
+        {
+            var polygon = new GameObject("Polygon").AddComponent<PolygonMesh>();
+            polygon.transform.parent = baker.transform;
+            polygon.Vertices = new[] { new Vector3(x, 0, 0), new Vector3(x + 100, 0, 0), new Vector3(x, 100, 0) };
+        }
+
+        baker.Bake(false);
+        EngineHost.RunFrame();
+
+        Assert.Empty(baker.GetComponentsInChildren<PolygonMesh>());
+        Assert.True(baker.GetComponent<MeshRenderer>().sharedMaterial != null);
     }
 }

@@ -1,11 +1,12 @@
 /*
- * How a PolygonMesh is coloured: through its own material, or through its vertex colours.
+ * How a PolygonMesh is coloured: through its vertex colours (the default, which MeshBaker bakes), or
+ * through its own material.
  */
 namespace Hive.Geometry
 {
     public enum PolygonColorMode
     {
-        Material,
         MeshColors,
+        Material,
     }
 }
