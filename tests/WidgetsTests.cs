@@ -127,8 +127,9 @@ public class WidgetsTests
         return Scenes.Get<Component>(tile, label).gameObject.activeSelf;
     }
 
-    // The "Gallery" scene over a library of the given artworks: banners, the two scroll views, the
-    // tabs and the menu button (top right).
+    // The "Gallery" scene over a library of the given artworks: a row of three banner pages near the
+    // top, the two screen-filling scroll views (My Works laid out by a grid), the tabs, the menu
+    // button (top right) and the subscribe button (bottom centre).
     internal static void GalleryScene(List<ArtworkData> arts)
     {
         EngineHost.Resources["Library/MeshLibrary"] = () =>
@@ -141,19 +142,31 @@ public class WidgetsTests
         EngineHost.Scenes["Gallery"] = () =>
         {
             var gallery = Scenes.Root<Gallery>("Gallery");
-            var pages = Scenes.Child<PageSelector>(gallery, "Banners");
-            Scenes.Set(pages, "_content", Scenes.Child<RectTransform>(pages, "Pages"));
-            Scenes.Set(gallery, "_bannerPageSelector", pages);
-            Scenes.Set(gallery, "_bannerLayoutGroup", Scenes.Child<GridLayoutGroup>(pages, "Layout"));
-            Scenes.Set(gallery, "_bannerRectTransform", Scenes.Child<RectTransform>(pages, "Rect"));
-            Scenes.Set(gallery, "_banners", new[] { Scenes.Child<Banner>(pages, "Subscribe") });
+            gallery.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 1920);
             foreach (var view in new[] { "_galleryScrollView", "_myWorksScrollView" })
             {
-                var scroll = Scenes.Child<RectTransform>(gallery, view).gameObject.AddComponent<ScrollView>();
+                var area = Scenes.Child<RectTransform>(gallery, view);
+                area.anchorMin = Vector2.zero;
+                area.anchorMax = Vector2.one;
+                area.sizeDelta = Vector2.zero;
+                var scroll = area.gameObject.AddComponent<ScrollView>();
                 scroll.content = Scenes.Child<RectTransform>(scroll, "Content");
+                scroll.content.anchorMin = new Vector2(0, 0.5f);
+                scroll.content.anchorMax = new Vector2(1, 0.5f);
                 Scenes.Set(gallery, view, scroll);
             }
-            Scenes.Set(gallery, "_myWorksLayoutGroup", Scenes.Child<GridLayoutGroup>(gallery, "MyWorksLayout"));
+            Scenes.Set(gallery, "_myWorksLayoutGroup", Scenes.Get<ScrollView>(gallery, "_myWorksScrollView").content.gameObject.AddComponent<GridLayoutGroup>());
+            var row = Scenes.Child<RectTransform>(gallery, "Banners", new Vector3(0, 700, 0));
+            row.sizeDelta = new Vector2(1080, 400);
+            var pages = row.gameObject.AddComponent<PageSelector>();
+            var content = Scenes.Child<RectTransform>(pages, "Pages");
+            content.anchorMin = content.anchorMax = content.pivot = new Vector2(0, 0.5f);
+            Scenes.Set(pages, "_content", content);
+            Scenes.Set(gallery, "_bannerPageSelector", pages);
+            Scenes.Set(gallery, "_bannerLayoutGroup", content.gameObject.AddComponent<GridLayoutGroup>());
+            Scenes.Set(gallery, "_bannerRectTransform", Scenes.Child<RectTransform>(pages, "Rect"));
+            Scenes.Set(gallery, "_banners", new[] { "Subscribe", "Social", "News" }.Select(name => Scenes.Child<Banner>(content, name)).ToArray());
+            Scenes.Button<SubscribeButton>(gallery, "Subscribe", new Vector3(0, -900, 0));
             Scenes.Set(gallery, "_toGallery", Scenes.Button<SelectScaleButton>(gallery, "ToGallery", new Vector3(-450, -900, 0)));
             Scenes.Set(gallery, "_toMyWorks", Scenes.Button<SelectScaleButton>(gallery, "ToMyWorks", new Vector3(450, -900, 0)));
             var menu = Scenes.Button<ScaleButton>(gallery, "Menu", new Vector3(450, 850, 0));
@@ -189,10 +202,52 @@ public class WidgetsTests
 
         var toMyWorks = Scenes.Get<SelectScaleButton>(opened, "_toMyWorks");
         var toGallery = Scenes.Get<SelectScaleButton>(opened, "_toGallery");
-        Scenes.Tap(toMyWorks);
-        Assert.True(toMyWorks.Selected && !toGallery.Selected);
         Scenes.Tap(toGallery);
         Assert.True(toGallery.Selected && !toMyWorks.Selected);
+        Scenes.Tap(toMyWorks);
+        Assert.True(toMyWorks.Selected && !toGallery.Selected);
+        EngineHost.RunSeconds(1);
+
+        var myWorks = tiles("_myWorksScrollView");
+        Assert.NotEqual(myWorks[0].transform.position, myWorks[1].transform.position);
+        PressTile(myWorks[0]);
+        Assert.True(Painting);
+        Assert.Equal("B", StorageFileSingleton<Player>.Instance.CurrentArtwork);
+    }
+
+    [Fact]
+    public void Gallery_FingerScrollsToTheLastRow_SwipeTurnsTheBanner_SubscribeOpensTheOffer()
+    {
+        EngineHost.Reset();
+        Launch();
+        GalleryScene(Enumerable.Range(0, 12).Select(i => Art("Art" + i)).ToList());
+        SceneManager.Instance.LoadScene(new SelfAnimatibleInTransition("Gallery"));
+        EngineHost.RunSeconds(2);
+        var gallery = Open<Gallery>("Gallery");
+
+        var pages = Scenes.Get<PageSelector>(gallery, "_bannerPageSelector");
+        Scenes.Drag(pages.transform.position, new Vector2(-300, 0));
+        EngineHost.RunSeconds(1);
+        Assert.Equal(-1080f, Scenes.Get<RectTransform>(pages, "_content").anchoredPosition.x, 1);
+
+        Scenes.Tap(UnityEngine.Object.FindObjectOfType<SubscribeButton>());
+        EngineHost.RunSeconds(1);
+        Assert.NotNull(Open<SubscribeDialog>("SubscribeDialog"));
+        Press<SubscribeDialog>("_closeButton");
+
+        var tiles = Scenes.Get<ScrollView>(gallery, "_galleryScrollView").content.GetComponentsInChildren<PreviewButton>(true);
+        var last = tiles.Last();
+        Assert.True(last.transform.position.y < -960);
+        Scenes.Drag(tiles[4].transform.position, new Vector2(0, 2000));
+        EngineHost.RunSeconds(1);
+        Assert.False(Painting);
+        Assert.InRange(last.transform.position.y, -960f, 960f);
+        Scenes.Drag(last.transform.position, new Vector2(0, 3000));
+        Assert.InRange(last.transform.position.y, 0f, 570f);
+
+        PressTile(last);
+        Assert.True(Painting);
+        Assert.Equal(last.name, StorageFileSingleton<Player>.Instance.CurrentArtwork);
     }
 
     [Fact]

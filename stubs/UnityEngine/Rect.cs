@@ -19,10 +19,13 @@ namespace UnityEngine
         public Vector2 position { get { return new Vector2(_x, _y); } set { _x = value.x; _y = value.y; } }
         public Vector2 size { get { return new Vector2(_width, _height); } set { _width = value.x; _height = value.y; } }
         public Vector2 min { get { return new Vector2(xMin, yMin); } }
+        public Vector2 center { get { return new Vector2(_x + _width / 2f, _y + _height / 2f); } }
         public float xMin { get { return _x; } }
         public float yMin { get { return _y; } }
         public float xMax { get { return _x + _width; } }
         public float yMax { get { return _y + _height; } }
+
+        public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 
         public static bool operator ==(Rect a, Rect b) { return a._x == b._x && a._y == b._y && a._width == b._width && a._height == b._height; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }

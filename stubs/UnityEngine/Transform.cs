@@ -1,4 +1,4 @@
-/* Stands in for Unity's UnityEngine.Transform and RectTransform: hierarchy with local/world position, rotation and scale. */
+/* Stands in for Unity's UnityEngine.Transform, RectTransform and RectTransformUtility: hierarchy with local/world position, rotation and scale. */
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -90,6 +90,7 @@ namespace UnityEngine
 		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 		public Vector2 anchorMin { get => _anchorMin; set => _anchorMin = value; }
 		public Vector2 anchorMax { get => _anchorMax; set => _anchorMax = value; }
+		public Vector2 pivot { get => _pivot; set => _pivot = value; }
 
 		Rect ParentRect => parent is RectTransform p ? p.rect : new Rect(0f, 0f, 0f, 0f);
 		Vector2 AnchorRef
@@ -119,6 +120,16 @@ namespace UnityEngine
 		{
 			get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - _pivot);
 			set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, _pivot); }
+		}
+	}
+
+	public static class RectTransformUtility
+	{
+		// The screen point seen through the camera (none for an overlay canvas), in the rect's own space.
+		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+		{
+			localPoint = rect.InverseTransformPoint(cam != null ? cam.ScreenToWorldPoint(screenPoint) : (Vector3)screenPoint);
+			return true;
 		}
 	}
 }

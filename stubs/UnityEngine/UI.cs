@@ -1,7 +1,8 @@
 /*
  * Stands in for Unity's UI: Canvas and RenderMode (UnityEngine), UIBehaviour
  * (UnityEngine.EventSystems), CanvasScaler, GridLayoutGroup and Image (UnityEngine.UI). They hold
- * their settings; nothing is drawn or laid out.
+ * their settings; nothing is drawn. A GridLayoutGroup lays its children out, as taps land by
+ * position.
  */
 namespace UnityEngine
 {
@@ -41,6 +42,24 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : UIBehaviour
     {
         public Vector2 cellSize = new Vector2(100f, 100f);
+
+        // As the engine does before a frame is drawn: the active children take cells of cellSize
+        // row by row from the upper left corner, as many a row as the rect's width holds.
+        void LateUpdate()
+        {
+            var rect = ((RectTransform)transform).rect;
+            var columns = Mathf.Max(1, (int)(rect.width / cellSize.x));
+            var i = 0;
+            foreach (var child in transform._children)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                var cell = child as RectTransform;
+                var pivot = cell != null ? cell.pivot : new Vector2(0.5f, 0.5f);
+                if (cell != null) cell.sizeDelta = cellSize;
+                child.localPosition = new Vector3(rect.xMin + (i % columns + pivot.x) * cellSize.x, rect.yMax - (i / columns + 1 - pivot.y) * cellSize.y, child.localPosition.z);
+                i++;
+            }
+        }
     }
 
     public class Image : UIBehaviour

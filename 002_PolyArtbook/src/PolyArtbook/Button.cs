@@ -2,7 +2,8 @@
  * A touch button: a touch that begins and ends over its Collider2D (seen through the world
  * camera) raises OnPressed. Where buttons overlap, the one enabled last (the newest screen) takes
  * the touch, and none reaches it while the world camera's eventMask leaves out its layer. A press
- * plays one of Game.DefaultButtonSfxs.
+ * plays one of Game.DefaultButtonSfxs. A scroll area that drags a finger takes its touch from the
+ * buttons, and they raise nothing for it.
  */
 using System;
 using System.Collections.Generic;
@@ -50,6 +51,17 @@ namespace PolyArtbook
 					{
 						Press();
 					}
+				}
+			}
+		}
+
+		public static void Cancel(int fingerId)
+		{
+			foreach (var button in _enabledButtons)
+			{
+				if (button._fingerId == fingerId)
+				{
+					button._fingerId = -1;
 				}
 			}
 		}
