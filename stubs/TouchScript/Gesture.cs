@@ -170,7 +170,8 @@ namespace TouchScript.Gestures
 
         private static Camera EventCamera()
         {
-            return Camera.main ?? FindObjectOfType<Camera>();
+            var camera = Camera.main;
+            return camera != null ? camera : FindObjectOfType<Camera>();
         }
 
         protected static Vector3 ScreenToWorld(Vector2 position)
