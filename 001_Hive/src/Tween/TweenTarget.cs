@@ -77,7 +77,7 @@ namespace Tween
 
 		private void Update()
 		{
-			_targets.RemoveAll(target => target == null);
+			_targets.RemoveAll(target => target == null || target.Tweens.Count == 0);
 			foreach (var target in _targets.ToArray())
 			{
 				foreach (var tween in target.Tweens.ToArray())
@@ -89,7 +89,6 @@ namespace Tween
 						target.Tweens.Remove(tween);
 				}
 			}
-			_targets.RemoveAll(target => target == null || target.Tweens.Count == 0);
 		}
 	}
 }
