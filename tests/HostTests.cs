@@ -1,6 +1,7 @@
 /*
  * Host (issue 5): the launch through AppDelegate and the host builder, pause and resume with their
- * seances and join points, storage files kept across launches, MeshStateData per artwork.
+ * seances and join points, storage files kept across launches, MeshStateData per artwork, the JSON
+ * serializer's strings and the video recorder's camera.
  */
 using System;
 using System.Collections;
@@ -15,6 +16,9 @@ using Hive.Impl.AopParadigm.JoinPoints.Ads;
 using Hive.Impl.AopParadigm.JoinPoints.Foundation;
 using Hive.IO.StorageFiles;
 using Hive.IO.Storages.PlatformFileSystem;
+using Hive.Media;
+using Hive.Serializers;
+using Newtonsoft.Json;
 using PolyArtbook.Serialization;
 using UnityEngine;
 using Xunit;
@@ -161,16 +165,19 @@ public class HostTests
     }
 
     [Fact]
-    public void Quit_SavesThePlayer()
+    public void Quit_SavesThePlayerAndQuitsOnce()
     {
         EngineHost.Reset();
         Launch();
         StorageFileSingleton<Player>.Instance.FinishedCount = 9;
         string file = PlayerFile;
+        int quits = 0;
+        HiveFoundation.Instance.Quit += () => quits++;
 
         EngineHost.Quit();
 
         Assert.Contains("\"FinishedCount\":9", File.ReadAllText(file));
+        Assert.Equal(1, quits);
     }
 
     [Fact]
@@ -256,6 +263,24 @@ public class HostTests
         Assert.Equal(new[] { 1 }, loaded.History);
         Assert.Null(MeshStateData.Load("dog"));
         Assert.False(MeshStateData.IsExists("dog"));
+    }
+
+    [Fact]
+    public void JsonSerializer_WritesStringsWithItsOwnSettings()
+    {
+        var serializer = new NewtonsoftJsonSerializer(new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+
+        Assert.Equal("{\"Tint\":{\"r\":1.0,\"g\":0.0,\"b\":0.0,\"a\":1.0}}", serializer.Serialize(new { Name = (string)null, Tint = Color.red }));
+    }
+
+    [Fact]
+    public void VideoRecorder_ThatCannotStart_LeavesTheCameraOn()
+    {
+        EngineHost.Reset();
+        var camera = new GameObject("Main Camera").AddComponent<Camera>();
+
+        Assert.False(camera.gameObject.AddComponent<VideoRecorder>().StartRecording());
+        Assert.True(camera.enabled);
     }
 
     [Fact]

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Plugins.Hive.InAppPurchases.Scripts.Aop.JoinPoints;
@@ -233,23 +235,36 @@ public class MoneyTests
     }
 
     [Fact]
-    public void Banner_ShowsAndHides_RaisingBannerVisibilityChanged()
+    public void Banner_ShowsAndHides_RaisingBannerVisibilityChanged_AndReportsTheServersRevenue()
     {
         EngineHost.Reset();
-        Launch();
-        var seen = new List<bool>();
-        Action<bool> handler = seen.Add;
-        AdsHelper.BannerVisibilityChanged += handler;
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var revenueFile = Path.Combine(EngineHost.PersistentDataPath, "revenue.txt");
+            File.WriteAllText(revenueFile, "0.25");
+            AppProfile.Instance.PellaVik.AdvertisingManagerSettings.RevenueConfigUrl = new Uri(revenueFile).AbsoluteUri;
+            Launch();
+            var seen = new List<bool>();
+            Action<bool> handler = seen.Add;
+            AdsHelper.BannerVisibilityChanged += handler;
 
-        AdsHelper.ShowBanner();
-        EngineHost.RunFrames(2);
-        Assert.Equal(new[] { true }, seen);
-        Assert.True(Admob.BannerVisible);
+            AdsHelper.ShowBanner();
+            EngineHost.RunFrames(2);
+            Assert.Equal(new[] { true }, seen);
+            Assert.True(Admob.BannerVisible);
+            Assert.Contains(AppsFlyer.Events, e => e.Name == "af_admob_load" && e.Values["af_revenue"] == "0.25");
 
-        AdsHelper.HideBanner();
-        AdsHelper.BannerVisibilityChanged -= handler;
-        Assert.Equal(new[] { true, false }, seen);
-        Assert.False(Admob.BannerVisible);
+            AdsHelper.HideBanner();
+            AdsHelper.BannerVisibilityChanged -= handler;
+            Assert.Equal(new[] { true, false }, seen);
+            Assert.False(Admob.BannerVisible);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -341,6 +356,7 @@ public class MoneyTests
         Launch();
         AdvertisingManager.Instance.SuppressCrossPromo(new AutoResetCrossPromoSuppressionStrategy());
 
+        PauseFor(5);
         PauseFor(11);
         Assert.Empty(Tapdaq.Calls);
 

@@ -231,6 +231,9 @@ public class TweenTests
         camera.orthographic = true;
         var material = new Material();
         material.color = Color.white;
+        var mesh = new GameObject("Mesh").AddComponent<MeshFilter>();
+        mesh.mesh.vertices = new Vector3[2];
+        mesh.mesh.colors = new[] { Color.white, Color.white };
         var counter = 0;
         var linear = new EaseSimulateFunction(EaseFunctionPerformer.Ease[EaseType.Linear]);
         var simulators = new ISimulator[]
@@ -238,6 +241,7 @@ public class TweenTests
             new FloatTweenSimulator(go, ValueKind.Float_AudioVolume, 0.25f, 1f, linear, TweenEndValueType.To),
             new FloatTweenSimulator(go, ValueKind.Float_CameraOrthoSize, 2f, 1f, linear, TweenEndValueType.Shift),
             new ColorTweenSimulator(material, ValueKind.Color_Main, Color.black, 1f, linear, TweenEndValueType.To),
+            new ColorTweenSimulator(mesh, ValueKind.Color_Main, Color.black, 1f, linear, TweenEndValueType.To),
             new IntTweenSimulator(new ProxyValueProvider<int>(() => counter, v => counter = v), null, 10, 1f, linear, TweenEndValueType.To),
             new QuaternionTweenSimulator(go, ValueKind.Quaternion_TransformLocalAngle, new Vector3(0f, 0f, 90f), 1f, linear, TweenEndValueType.To),
         };
@@ -253,6 +257,7 @@ public class TweenTests
         Assert.Equal(0.25f, audio.volume, 4);
         Assert.Equal(7f, camera.orthographicSize, 4);
         Assert.Equal(0f, material.color.g, 4);
+        Assert.Equal(new[] { Color.black, Color.white }, mesh.mesh.colors);
         Assert.Equal(10, counter);
         Assert.Equal(90f, go.transform.localEulerAngles.z, 2);
     }

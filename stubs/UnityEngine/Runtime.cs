@@ -11,6 +11,7 @@ namespace UnityEngine
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { None = 0, A = 97 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public static class Time
 	{
@@ -42,6 +43,7 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool isPlaying => true;
+		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); }
 		public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod)

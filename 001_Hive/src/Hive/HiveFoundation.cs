@@ -322,8 +322,14 @@ namespace Hive
             OnLatePause();
         }
 
+        private bool _quit = false;
+
         private void ProcessOnQuit()
         {
+            if (_quit) return;
+
+            _quit = true;
+
             ProcessOnPause(true);
 
             OnQuit();

@@ -36,16 +36,18 @@ namespace Hive
         {
             get
             {
-                var log = new AndroidJavaClass("org.hive.foundation.Log");
-
-                return (LogLevel)log.CallStatic<int>("getLevel");
+                using (var log = new AndroidJavaClass("org.hive.foundation.Log"))
+                {
+                    return (LogLevel)log.CallStatic<int>("getLevel");
+                }
             }
 
             set
             {
-                var log = new AndroidJavaClass("org.hive.foundation.Log");
-
-                log.CallStatic("setLevel", (int)value);
+                using (var log = new AndroidJavaClass("org.hive.foundation.Log"))
+                {
+                    log.CallStatic("setLevel", (int)value);
+                }
             }
         }
 

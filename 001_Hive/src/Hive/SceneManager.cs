@@ -203,7 +203,8 @@ namespace Hive
         }
 
         /// <summary>
-        /// FindObjectsOfTypeAll also returns inactive screens, so hidden ones are unloaded too.
+        /// FindObjectsOfTypeAll also returns inactive screens, so hidden ones are unloaded too; prefabs
+        /// and assets, which lie in no loaded scene, are skipped.
         /// </summary>
         public void UnloadAll<T>() where T : SceneScreen
         {
@@ -213,7 +214,7 @@ namespace Hive
             {
                 SceneScreen screen = (objects[i] as SceneScreen);
 
-                if (screen != null)
+                if (screen != null && screen.gameObject.scene.isLoaded)
                     UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(screen.gameObject.scene);
             }
         }

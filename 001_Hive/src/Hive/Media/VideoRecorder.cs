@@ -4,7 +4,7 @@
  * redirects the camera into the render texture. Each AppendFrame renders the camera once, copies
  * the result into the readable texture and passes it on. StopRecording asks the recorder to finish
  * and runs Clear from its completion callback, while OnDestroy runs Clear directly. The camera is
- * kept disabled between frames so it renders only on request.
+ * kept disabled between frames so it renders only on request, and Clear enables it again.
  */
 using UnityEngine;
 using AOT;
@@ -50,9 +50,9 @@ namespace Hive.Media
         private void Clear()
         {
             // The camera is detached from the render texture before that texture is destroyed
-            // below, and Clear also disables the camera, even after a failed start.
+            // below, and Clear enables the camera again, even after a failed start.
             FrameSource.targetTexture = null;
-            FrameSource.enabled = false;
+            FrameSource.enabled = true;
 
             if (_recorder != null)
             {

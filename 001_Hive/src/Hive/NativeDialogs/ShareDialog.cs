@@ -23,8 +23,7 @@ namespace Hive.NativeDialogs {
 				if (_instance == null) {
 					HiveFoundation.AssertStarted();
 
-					// Android
-					_instance = new ShareDialog_Android();
+					_instance = UnityEngine.Application.platform == RuntimePlatform.Android ? (ShareDialog)new ShareDialog_Android() : new ShareDialog_Dummy();
 				}
 				return _instance;
 			}

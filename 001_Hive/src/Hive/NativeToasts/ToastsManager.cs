@@ -12,7 +12,7 @@ namespace Hive.NativeToasts {
 
 					HiveFoundation.AssertStarted();
 
-					_instance = new ToastsManager_Android();
+					_instance = UnityEngine.Application.platform == RuntimePlatform.Android ? (ToastsManager)new ToastsManager_Android() : new ToastsManager_Dummy();
 
 				}
 				return _instance;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Hive;
 using Hive.AopParadigm;
@@ -967,7 +968,7 @@ namespace Hive.PellaVik
 			}
 			else
 			{
-				if (!float.TryParse(downloader.text, out receivedAdMobImpressionRevenue))
+				if (!float.TryParse(downloader.text, NumberStyles.Float, CultureInfo.InvariantCulture, out receivedAdMobImpressionRevenue))
 				{
 					receivedAdMobImpressionRevenue = -1f;
 				}

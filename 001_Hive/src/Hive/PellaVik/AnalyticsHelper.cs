@@ -10,6 +10,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Facebook.Unity;
@@ -178,7 +179,7 @@ namespace Hive.PellaVik
             {
                 var parameters = new Dictionary<string, string>();
                 parameters.Add("af_currency", TRANSACTION_CURRENCY);
-                parameters.Add("af_revenue", revenue.ToString());
+                parameters.Add("af_revenue", revenue.ToString(CultureInfo.InvariantCulture));
                 parameters.Add("af_quantity", "1");
                 
                 LLAppsflyerManager.LogRichEvent("af_admob_load", parameters);
@@ -231,7 +232,7 @@ namespace Hive.PellaVik
         /// </summary>
         private static void OnPurchaseProduct(LLInAppProduct product, InAppEventArgs purchaseData)
         {
-            var price = product.PriceInUSD.ToString();
+            var price = product.PriceInUSD.ToString(CultureInfo.InvariantCulture);
             var currencyCode = TRANSACTION_CURRENCY;
             var receiptData = purchaseData != null ? purchaseData.Receipt : string.Empty;
             var signatureData = purchaseData != null ? purchaseData.Signature : string.Empty;

@@ -73,9 +73,8 @@ namespace Hive.PellaVik
         public float SuppressForSeconds { get; set; }
 
         /// <summary>
-        /// Only the first pause records state, because _inProgress is set here and no shown method
-        /// clears it. Example: with SuppressForSeconds 5, a pause at 100 s gives a deadline of 105
-        /// s.
+        /// A pause records state once; the resume after it clears _inProgress for the next pause.
+        /// Example: with SuppressForSeconds 5, a pause at 100 s gives a deadline of 105 s.
         /// </summary>
         protected internal override void OnPause()
         {
@@ -98,6 +97,7 @@ namespace Hive.PellaVik
 
             // Clears only the until-resume part. A deadline still ahead keeps Suppressed true: a
             // resume at 102 s with a deadline of 105 s stays suppressed until 105 s.
+            _inProgress = false;
             _suppressUntilAppResume = false;
         }
 

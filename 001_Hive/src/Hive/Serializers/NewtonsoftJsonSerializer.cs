@@ -41,7 +41,10 @@ namespace Hive.Serializers {
         }
 
         public string Serialize(object value) {
-            return JsonConvert.SerializeObject(value);
+            using(var sw = new StringWriter()) {
+                CreateDefaultSerializer().Serialize(sw, value);
+                return sw.ToString();
+            }
         }
 
         public object Deserialize(string value, Type type) {

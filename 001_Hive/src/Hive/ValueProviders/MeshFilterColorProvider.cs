@@ -27,9 +27,7 @@ namespace Hive.ValueProviders {
 
                 var colors = new Color[_meshFilter.mesh.vertexCount];
                 Array.Copy(_meshFilter.mesh.colors, colors, colors.Length);
-                for (var i = 0; i < colors.Length; i++) {
-                    colors[i] = value;
-                }
+                colors[_colorIndex] = value;
                 _meshFilter.mesh.colors = colors;
             }
         }

@@ -16,7 +16,7 @@ namespace Hive.Collections.Pools
 
         protected override Dictionary<TKey, TItem> getPoolsPrefabs()
         {
-            return _prefabsDic ?? (_prefabsDic = createPrefabsDic(_prefabs));
+            return _prefabsDic = createPrefabsDic(_prefabs);
         }
 
         protected override int getPullInitialCapacity(TKey key)

@@ -17,7 +17,7 @@ namespace Hive.Collections.Pools
 
         protected override Dictionary<Type, TItem> getPoolsPrefabs()
         {
-            return _prefabsDic ?? (_prefabsDic = createPrefabsDic(_prefabs));
+            return _prefabsDic = createPrefabsDic(_prefabs);
         }
 
         protected override int getPullInitialCapacity(Type key)
