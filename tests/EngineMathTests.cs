@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /* Engine rules the painting rests on that no screen test reaches: a dynamic font whose texture grows
-   moves every glyph and fires Font.textureRebuilt, and the wireframe must re-read its number UVs; and
-   polygons baked into one mesh are destroyed, and must not take the baked renderer's material with them. */
+   moves every glyph and fires Font.textureRebuilt, and the wireframe must re-read its number UVs;
+   polygons baked into one mesh are destroyed, and must not take the baked renderer's material with them;
+   and a polygon coloured by its material colours a copy of its own, not the shared one. */
 public class EngineMathTests
 {
     [Fact]
@@ -49,5 +50,22 @@ public class EngineMathTests
 
         Assert.Empty(baker.GetComponentsInChildren<PolygonMesh>());
         Assert.True(baker.GetComponent<MeshRenderer>().sharedMaterial != null);
+    }
+
+    [Fact]
+    public void PolygonMesh_SwitchedToMaterialMode_ColoursAndDestroysItsOwnCopy()
+    {
+        EngineHost.Reset();
+        var polygon = new GameObject("Polygon").AddComponent<PolygonMesh>();
+        var shared = polygon.Material;
+
+        polygon.ColorMode = PolygonColorMode.Material;
+        polygon.Color = Color.red;
+        EngineHost.RunFrame();
+        Object.Destroy(polygon.gameObject);
+        EngineHost.RunFrame();
+
+        Assert.True(shared != null);
+        Assert.NotEqual(Color.red, shared.color);
     }
 }

@@ -77,6 +77,8 @@ public class ScenesTests
         Assert.NotNull(result);
         Assert.False(Scenes.Get<Button>(result, "_retryButton").gameObject.activeSelf);
         Assert.Equal(1, player.FinishedCount);
+        // The last piece sent a wave over the whole picture.
+        Assert.Equal(900 * Mathf.Sqrt(2), gameplay.Puzzle.GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_Progress"), 2);
 
         Scenes.Tap(Scenes.Get<Button>(result, "_closeButton"));
         EngineHost.RunSeconds(2);
@@ -87,12 +89,16 @@ public class ScenesTests
     }
 
     [Fact]
-    public void BackButton_SavesProgress_AndSwitchesToGallery()
+    public void BackButton_SavesProgress_AndSwitchesToGallery_ThoughTheLastPieceIsDegenerate()
     {
         EngineHost.Reset();
         App.Launch();
         StorageFileSingleton<Player>.Instance.TutorialIsShown = true;
-        var gameplay = OpenPainting(Scenes.Artwork("Art2", 3));
+        var art = Scenes.Artwork("Art2", 3);
+        var vertices = art.Mesh.vertices;
+        vertices[7] = vertices[8] = vertices[6];
+        art.Mesh.vertices = vertices;
+        var gameplay = OpenPainting(art);
 
         App.DropAt(gameplay.Belt.Polygons.First(p => p.Idx == 2), gameplay.Puzzle.GetWorldIncenter(2));
         Scenes.Tap(gameplay.BackButton);
@@ -101,6 +107,11 @@ public class ScenesTests
         Assert.NotNull(Scenes.RootOf<SceneScreen>("Gallery"));
         Assert.False(Scenes.Loaded("Gameplay").IsValid());
         Assert.Equal(new[] { 0f, 1f, 0f }, Serializable<MeshStateData>.Load("Art2").Progress);
+
+        // The painting left, a pause saves it no more.
+        System.IO.File.Delete(HiveFoundation.Instance.InternalStoragePath + "/Art2.sav");
+        EngineHost.Pause(true);
+        Assert.False(MeshStateData.IsExists("Art2"));
     }
 
     [Fact]

@@ -54,6 +54,7 @@ namespace PolyArtbook
 		public tk2dSprite FlashSprite;
 
 		private Data _data;
+		private Action _save;
 
 		private NumbersFontManager _fontManager;
 
@@ -86,7 +87,7 @@ namespace PolyArtbook
 		{
 			if (HiveFoundation.Instance)
 			{
-				HiveFoundation.Instance.Pause -= _data.Save;
+				HiveFoundation.Instance.Pause -= _save;
 			}
 		}
 		public override void OnLoaded(object data)
@@ -118,7 +119,8 @@ namespace PolyArtbook
 			Puzzle.Postprocess(PUZZLE_REF_SIZE, ApplyPolygonsData, _fontManager);
 			RefreshPolygonsQueue();
 			FillBelt();
-			HiveFoundation.Instance.Pause += _data.Save;
+			_save = _data.Save;
+			HiveFoundation.Instance.Pause += _save;
 
 			if (Puzzle.IsFullyPainted)
 			{
@@ -433,8 +435,7 @@ namespace PolyArtbook
                 new InvokeAction(onCompleted)));
 
             Belt.transform.RunTween(new Sequence(
-				new EaseExponentialIn(new PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.XY)),
-                new InvokeAction(onCompleted)));
+				new EaseExponentialIn(new PositionTo(Vector2.right * Background.Instance.Width, 0.5f, Space.Self, Tween.Axes.XY))));
 		}
 
 		public static void Switch(Scene from, Data data)

@@ -11,6 +11,7 @@ namespace PolyArtbook
         private IEnumerator Start()
         {
             yield return StartEffect();
+            Destroy(_meshFilter.sharedMesh);
             Destroy(gameObject);
         }
 

@@ -101,6 +101,7 @@ namespace PolyArtbook
                 t += Time.deltaTime * 0.85f;
                 yield return null;
             }
+            _waveProgress = WAVE_MAX;
         }
         
         public void Postprocess(Vector2 newSize, Action<PolygonData[]> action, NumbersFontManager fontManager = null, Color? color = null)
@@ -161,7 +162,9 @@ namespace PolyArtbook
                     var incenter = GeometryHelper.ComputeTriangleIncenter(v);
                     if (float.IsInfinity(incenter.x) || float.IsNaN(incenter.x) || float.IsInfinity(incenter.y) || float.IsNaN(incenter.y))
                     { 
-                        Debug.LogWarningFormat("Found degenerated polygon! [id: {0}]", (int) normals[index].x);
+                        Debug.LogWarningFormat("Found degenerated polygon! [id: {0}]", (int) normals[index - 1].x);
+                        _incenters.Add(incenter);
+                        fontSizes.Add(0);
                         return;
                     }
                     _incenters.Add(incenter);

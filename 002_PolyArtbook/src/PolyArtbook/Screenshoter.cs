@@ -74,6 +74,12 @@ namespace PolyArtbook {
         _renderTex.Release();
         Help.SafeDestroy(_renderTex);
       }
+      if (_texture) {
+        Help.SafeDestroy(_texture);
+      }
+      if (_watermark) {
+        Help.SafeDestroy(_watermark);
+      }
     }
   }
 }

@@ -31,6 +31,7 @@ namespace PolyArtbook
                 switch (Touch.State)
                 {
                     case Gesture.GestureState.Began:
+                        scaled = moved = false;
                         break;
                     case Gesture.GestureState.Changed:
                         _prevDetlaPos = Touch.DeltaPosition; // Save velocity

@@ -50,8 +50,8 @@ namespace Hive.Geometry
                     {
                         DestroyImmediate(Material);
                     }
-                    Material = null;
                 }
+                Material = null;
 
                 _colorMode = value;
                 _dirty |= DirtyFlags.UpdateMaterial;
