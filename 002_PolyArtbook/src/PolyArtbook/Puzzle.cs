@@ -160,14 +160,13 @@ namespace PolyArtbook
                 _incenters = new List<Vector2>();
                 ForEachPolygon(vertices, normals, delegate (List<Vector3> v, int index) {
                     var incenter = GeometryHelper.ComputeTriangleIncenter(v);
+                    _incenters.Add(incenter);
                     if (float.IsInfinity(incenter.x) || float.IsNaN(incenter.x) || float.IsInfinity(incenter.y) || float.IsNaN(incenter.y))
                     { 
                         Debug.LogWarningFormat("Found degenerated polygon! [id: {0}]", (int) normals[index - 1].x);
-                        _incenters.Add(incenter);
                         fontSizes.Add(0);
                         return;
                     }
-                    _incenters.Add(incenter);
                     for (var k = index - v.Count; k < index; k ++)
                     {
                         var newNormal = normals[k];

@@ -8,7 +8,6 @@ namespace Hive.Collections.Pools
         [SerializeField]
         protected List<TItem> _prefabs;
 
-        private Dictionary<TKey, TItem> _prefabsDic = null;
         [SerializeField]
         protected int _defaultInitialCapacity = 1;
         [SerializeField]
@@ -16,7 +15,7 @@ namespace Hive.Collections.Pools
 
         protected override Dictionary<TKey, TItem> getPoolsPrefabs()
         {
-            return _prefabsDic = createPrefabsDic(_prefabs);
+            return createPrefabsDic(_prefabs);
         }
 
         protected override int getPullInitialCapacity(TKey key)

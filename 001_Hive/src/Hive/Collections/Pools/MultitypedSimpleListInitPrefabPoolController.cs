@@ -9,7 +9,6 @@ namespace Hive.Collections.Pools
         [SerializeField]
         protected List<TItem> _prefabs;
 
-        private Dictionary<Type, TItem> _prefabsDic = null;
         [SerializeField]
         protected int _defaultInitialCapacity = 1;
         [SerializeField]
@@ -17,7 +16,7 @@ namespace Hive.Collections.Pools
 
         protected override Dictionary<Type, TItem> getPoolsPrefabs()
         {
-            return _prefabsDic = createPrefabsDic(_prefabs);
+            return createPrefabsDic(_prefabs);
         }
 
         protected override int getPullInitialCapacity(Type key)
