@@ -84,7 +84,7 @@ namespace Hive
 
         internal TSegment FindDataSegment<TSegment>() where TSegment : HiveHostDataSegment
         {
-            return _dataSegments != null ? (TSegment)(object)_dataSegments.Find(item => item is TSegment) : null;
+            return _dataSegments != null ? (TSegment)_dataSegments.Find(item => item is TSegment) : null;
         }
 
         internal TSegment GetOrCreateDataSegment<TSegment>() where TSegment : HiveHostDataSegment, new()

@@ -212,7 +212,7 @@ namespace Hive
 
             for (int i = 0; i < objects.Length; i++)
             {
-                SceneScreen screen = (objects[i] as SceneScreen);
+                SceneScreen screen = objects[i];
 
                 if (screen != null && screen.gameObject.scene.isLoaded)
                     UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(screen.gameObject.scene);

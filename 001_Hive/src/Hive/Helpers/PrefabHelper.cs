@@ -14,7 +14,7 @@ namespace Hive.Helpers
             if (prefab == null)
                 return null;
 
-            GameObject instance = Object.Instantiate(prefab) as GameObject;
+            GameObject instance = Object.Instantiate(prefab);
 
             AppendTo(parent, instance, setLayer);
 
@@ -38,7 +38,7 @@ namespace Hive.Helpers
             if (prefab == null)
                 return null;
 
-            GameObject instance = Object.Instantiate(prefab) as GameObject;
+            GameObject instance = Object.Instantiate(prefab);
 
             AppendTo(parent, instance, setLayer);
 

@@ -85,11 +85,9 @@ namespace Hive.PellaVik
                 return false;
             }
 
-            var result = true;
             // The answer comes straight from the Java readiness method with no caching, so each
             // check is a Java call.
-            result = LLAndroidJavaSingletone<LLAppLovinManager>.CallStatic<bool>(METHOD_IS_INTERSTITIAL_READY);
-            return result;
+            return LLAndroidJavaSingletone<LLAppLovinManager>.CallStatic<bool>(METHOD_IS_INTERSTITIAL_READY);
         }
 
         public static bool IsVideoAvailable(string zoneIdentifier = STRING_EMPTY)
@@ -99,9 +97,7 @@ namespace Hive.PellaVik
                 return false;
             }
 
-            var result = true;
-            result = LLAndroidJavaSingletone<LLAppLovinManager>.CallStatic<bool>(METHOD_IS_VIDEO_READY);
-            return result;
+            return LLAndroidJavaSingletone<LLAppLovinManager>.CallStatic<bool>(METHOD_IS_VIDEO_READY);
         }
 
         public static void ShowInterstitial(string zoneIdentifier = STRING_EMPTY)

@@ -52,9 +52,7 @@ namespace Hive.PellaVik
         /// </summary>
         public static string LLAppsFlyerGetAppsFlyerUID()
         {
-            var result = string.Empty;
-            result = LLAndroidJavaSingletone<LLAppsflyerManager>.CallStatic<string>(METHOD_GET_USER_ID);
-            return result;
+            return LLAndroidJavaSingletone<LLAppsflyerManager>.CallStatic<string>(METHOD_GET_USER_ID);
         }
 
         /// <summary>

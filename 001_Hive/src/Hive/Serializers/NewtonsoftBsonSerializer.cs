@@ -43,8 +43,7 @@ namespace Hive.Serializers {
                 bytes = ms.ToArray();
             }
 
-            var data = Convert.ToBase64String(bytes);
-            return data;
+            return Convert.ToBase64String(bytes);
         }
 
         public object Deserialize(string value, Type type) {

@@ -37,8 +37,7 @@ namespace Hive.Serializers {
 				setting.Converters.Add(new UnityColorConverter());
 			}
 
-			var s = (setting != null ? JsonSerializer.CreateDefault(setting) : JsonSerializer.CreateDefault());
-			return s;
+			return setting != null ? JsonSerializer.CreateDefault(setting) : JsonSerializer.CreateDefault();
 		}
 	}
 }

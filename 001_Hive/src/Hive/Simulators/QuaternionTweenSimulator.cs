@@ -71,8 +71,7 @@ namespace Hive.Simulators{
 		public static float CalculateShortestShift(float from, float to){
 			float diff = NormalizeAngle (to) - NormalizeAngle (from);
 			float wrappedDiff = (diff <= 0f) ? (diff + 360f) : (diff - 360f);
-			float shortest = (Mathf.Abs (diff) < Mathf.Abs (wrappedDiff)) ? diff : wrappedDiff;
-			return shortest;
+			return (Mathf.Abs (diff) < Mathf.Abs (wrappedDiff)) ? diff : wrappedDiff;
 		}
 
 		public static float NormalizeAngle (float angle){

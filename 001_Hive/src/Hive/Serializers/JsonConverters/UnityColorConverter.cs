@@ -20,12 +20,11 @@ namespace Hive.Serializers.JsonConverters {
 
 		public override object ReadJson (JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) {
 			JObject main = JObject.Load(reader);
-			var color = new Color(
+			return new Color(
 				(float)main.GetValue("r"),
 				(float)main.GetValue("g"),
 				(float)main.GetValue("b"),
 				(float)main.GetValue("a"));
-			return color;
 		}
 
 		public override void WriteJson (JsonWriter writer, object value, JsonSerializer serializer) {
