@@ -139,7 +139,7 @@ namespace Hive.PellaVik
 		{
 			get
 			{ 
-				var priorityList = PlayerPrefs.GetString("LL_AdPriorityList", string.Empty);
+				var priorityList = PlayerPrefs.GetString(GamePrefs.AD_PRIORITY_LIST, string.Empty);
 				if(string.IsNullOrEmpty(priorityList) == false)
 				{
 					return JsonConvert.DeserializeObject<List<AdType>>(priorityList);
@@ -148,7 +148,7 @@ namespace Hive.PellaVik
 			}
 			set
 			{
-				PlayerPrefs.SetString("LL_AdPriorityList", JsonConvert.SerializeObject(value));
+				PlayerPrefs.SetString(GamePrefs.AD_PRIORITY_LIST, JsonConvert.SerializeObject(value));
 				PlayerPrefs.Save();
 			}
 		}
@@ -161,7 +161,7 @@ namespace Hive.PellaVik
 		{
 			get
 			{
-				var priorityWeights = PlayerPrefs.GetString("LL_AdPriorityWeights", string.Empty);
+				var priorityWeights = PlayerPrefs.GetString(GamePrefs.AD_PRIORITY_WEIGHTS, string.Empty);
 				if(string.IsNullOrEmpty(priorityWeights) == false)
 				{
 					return JsonConvert.DeserializeObject<List<int>>(priorityWeights);
@@ -170,7 +170,7 @@ namespace Hive.PellaVik
 			}
 			set
 			{
-				PlayerPrefs.SetString("LL_AdPriorityWeights", JsonConvert.SerializeObject(value));
+				PlayerPrefs.SetString(GamePrefs.AD_PRIORITY_WEIGHTS, JsonConvert.SerializeObject(value));
 				PlayerPrefs.Save();
 			}
 		}

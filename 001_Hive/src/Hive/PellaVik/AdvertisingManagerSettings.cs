@@ -26,7 +26,7 @@ namespace Hive.PellaVik
         public bool EnableBanner { get; set; }
         public bool EnableInterstitial { get; set; }
         public bool EnableRewardedVideo { get; set; }
-        public float AutoshowCrossPromoOnStartDelay = 0.2f;
+        public float AutoshowCrossPromoOnStartDelay = AdvertisingManager.CROSSPROMO_SHOW_DELAY;
         public CrossPromoType CrossPromoDefaultNetwork = CrossPromoType.Tapdaq;
         public string AdsConfigUrl;
         public string RevenueConfigUrl;
