@@ -31,7 +31,7 @@ public class GoodiesPuff : MonoBehaviour
         Material goody,
         float particleSize,
         Vector2 catcherSize,
-        Action _onCompleted,
+        Action onCompleted,
         float gravityPover = 20,
         float systemScale = 1,
         Vector2 rotationRange = new Vector2()
@@ -60,7 +60,7 @@ public class GoodiesPuff : MonoBehaviour
 
         puff._count = quantity;
         puff._onCollision = onCollision;
-        puff._onCompleted = _onCompleted;
+        puff._onCompleted = onCompleted;
         puff.Gravitation.enabled = false;
     }
 

@@ -20,7 +20,7 @@ public static class Help
     private const int BounceTag = 69;
     private const int PulseTag = 96;
 
-    public static readonly Vector2 TouchAreaMinSize = new Vector3(90, 90);
+    public static readonly Vector2 TouchAreaMinSize = new Vector2(90, 90);
 
     private static System.Random _random;
     public static System.Random Random
@@ -350,14 +350,14 @@ public static class Help
         transform.StopTween(BounceTag);
         transform.StopTween(PulseTag);
 
-        var type = new Sequence
+        var sequence = new Sequence
         (
             new ScaleTo(0.8f, 0.8f, 0.1f),
             new EaseElasticOut(new ScaleTo(1f, 1f, 0.4f), 0.7853982f)
         );
 
-        type.Tag = PulseTag;
-        transform.RunTween(type);
+        sequence.Tag = PulseTag;
+        transform.RunTween(sequence);
     }
 
     public static void BounceOuter(this Transform transform)
@@ -365,14 +365,14 @@ public static class Help
         transform.StopTween(BounceTag);
         transform.StopTween(PulseTag);
 
-        var type = new Sequence
+        var sequence = new Sequence
         (
             new EaseElasticIn(new ScaleTo(1.2f, 1.2f, 0.3f), -0.7853982f),
             new EaseElasticOut(new ScaleTo(1f, 1f, 0.4f), 0.7853982f)
         );
 
-        type.Tag = BounceTag;
-        transform.RunTween(type);
+        sequence.Tag = BounceTag;
+        transform.RunTween(sequence);
     }
 
     public static void FlyAway(this string text, Font font, int size, Color color, Vector3 position, float shift)
@@ -389,7 +389,7 @@ public static class Help
         // DestroyObject removes it.
         color.a = 0;
 
-        var type = new Sequence
+        var sequence = new Sequence
         (
             new Union
             (
@@ -400,6 +400,6 @@ public static class Help
             new DestroyObject(lab.gameObject)
         );
 
-        lab.RunTween(type);
+        lab.RunTween(sequence);
     }
 }

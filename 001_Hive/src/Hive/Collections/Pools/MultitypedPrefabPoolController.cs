@@ -83,38 +83,38 @@ namespace Hive.Collections.Pools
             onReInit();
         }
 
-        public TItem TakeItem(TKey u)
+        public TItem TakeItem(TKey key)
         {
             if (!Initialized)
             {
-                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.TakeItem<{0}, {1}>({2}) - pull is not initialized", typeof(TKey), typeof(TItem), u));
+                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.TakeItem<{0}, {1}>({2}) - pull is not initialized", typeof(TKey), typeof(TItem), key));
                 return null;
             }
 
-            if (!_poolsDic.ContainsKey(u))
+            if (!_poolsDic.ContainsKey(key))
             {
-                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.TakeItem<{0}, {1}>({2}) - unsupported key", typeof(TKey), typeof(TItem), u));
+                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.TakeItem<{0}, {1}>({2}) - unsupported key", typeof(TKey), typeof(TItem), key));
                 return null;
             }
 
-            return _poolsDic[u].TakeItem();
+            return _poolsDic[key].TakeItem();
         }
 
-        public void ReleaseItem(TKey u, TItem item)
+        public void ReleaseItem(TKey key, TItem item)
         {
             if (!Initialized)
             {
-                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.ReleaseItem<{0}, {1}>({2}) - pull is not initialized", typeof(TKey), typeof(TItem), u));
+                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.ReleaseItem<{0}, {1}>({2}) - pull is not initialized", typeof(TKey), typeof(TItem), key));
                 return;
             }
 
-            if (!_poolsDic.ContainsKey(u))
+            if (!_poolsDic.ContainsKey(key))
             {
-                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.ReleaseItem<{0}, {1}>({2}) - unsupported key", typeof(TKey), typeof(TItem), u));
+                Debug.LogError(string.Format("Error! MultitypedPrefabPoolController.ReleaseItem<{0}, {1}>({2}) - unsupported key", typeof(TKey), typeof(TItem), key));
                 return;
             }
 
-            _poolsDic[u].ReleaseItem(item);
+            _poolsDic[key].ReleaseItem(item);
         }
 
         public void Clear()
@@ -148,16 +148,16 @@ namespace Hive.Collections.Pools
         protected virtual void onInit() { }
         protected virtual void onReInit() { }
         protected virtual void onBeforeClear() { }
-        protected virtual void onCreate(TKey u, TItem item) { }
-        protected virtual void onAfterTake(TKey u, TItem item) { }
-        protected virtual void onBeforeRelease(TKey u, TItem item) { }
-        protected virtual void onAfterRelease(TKey u, TItem item) 
+        protected virtual void onCreate(TKey key, TItem item) { }
+        protected virtual void onAfterTake(TKey key, TItem item) { }
+        protected virtual void onBeforeRelease(TKey key, TItem item) { }
+        protected virtual void onAfterRelease(TKey key, TItem item) 
         {
             item.transform.parent = _itemsContainer.transform;
             item.transform.localPosition = Vector3.zero;
             item.transform.localRotation = Quaternion.Euler(Vector3.zero);
         }
-        protected virtual void onBeforeDelete(TKey u, TItem item) { }
+        protected virtual void onBeforeDelete(TKey key, TItem item) { }
         #endregion
     }
 }
