@@ -12,13 +12,11 @@ public static class Analytics
     static void PictureResult(string eventName, string pictureName)
     {
 
-        var _eventName = eventName;
-
         var _params = new Dictionary<string, object>();
         _params.Add("Session Number", StorageFileSingleton<Player>.Instance.VeltanoAnalyticsData.AppSessionsCount);
         _params.Add("Picture Name", pictureName);
 
-        AnalyticsEvent.Custom(_eventName, _params);
+        AnalyticsEvent.Custom(eventName, _params);
     }
 
     static string ArtworkForVideoOrSocialActionPostfix(ArtworkData artworkData)

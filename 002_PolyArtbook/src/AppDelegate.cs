@@ -103,8 +103,8 @@ public class AppDelegate : AppDelegateBase
     {
         if (!LocalNotificationActive)
         {
-            var twoDaysLater = System.DateTime.Now.Date.AddHours(14).AddDays(1);
-            LocalNotifications.Schedule("Notify.Hello", "Come back to our game!", twoDaysLater);
+            var tomorrowAt14 = System.DateTime.Now.Date.AddHours(14).AddDays(1);
+            LocalNotifications.Schedule("Notify.Hello", "Come back to our game!", tomorrowAt14);
             LocalNotificationActive = true;
         }
     }

@@ -96,12 +96,9 @@ namespace PolyArtbook
 
 			_data = (Data)data;
 
-			var artworkData = _data.ArtworkData;
-
             if (_data.MeshStateData == null)
             {
-	            var meshState = MeshStateData.Create(artworkData);
-	            _data.MeshStateData = meshState;
+	            _data.MeshStateData = MeshStateData.Create(_data.ArtworkData);
             }
 
             _fontManager = gameObject.GetComponent<NumbersFontManager>();
@@ -112,10 +109,10 @@ namespace PolyArtbook
 				return;
 			}
 
-			var meshState1 = _data.MeshStateData;
-			meshState1.Edited = true;
+			var meshState = _data.MeshStateData;
+			meshState.Edited = true;
 			Puzzle.Mesh = mesh;
-			Puzzle.ApplyProgress(meshState1.Progress);
+			Puzzle.ApplyProgress(meshState.Progress);
 			Puzzle.Postprocess(PUZZLE_REF_SIZE, ApplyPolygonsData, _fontManager);
 			RefreshPolygonsQueue();
 			FillBelt();
