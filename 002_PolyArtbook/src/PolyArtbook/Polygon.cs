@@ -247,7 +247,7 @@ namespace PolyArtbook
             var tex = new List<Vector2>(len * 4);
             var tris = new List<int>(len * 6);
             var n2 = new List<Vector3>(len * 4);
-            _fontManager.AddNumberData(ref vertexes, ref colorer, ref tex, ref tris, ref n2, data.Incetner, vertices.Count, data.Idx, data.FontSize, GeometryHelper.IsDark(data.Color) ? _fontManager.PiecesLightNumColor : _fontManager.PiecesDarkNumColor, 0.3f);
+            _fontManager.AddNumberData(ref vertexes, ref colorer, ref tex, ref tris, ref n2, data.Incetner, vertices.Count, data.Idx, data.FontSize, GeometryHelper.IsDark(data.Color) ? _fontManager.PiecesLightNumColor : _fontManager.PiecesDarkNumColor, NumbersFontManager.FONT_SIZE_GF);
 
             vertices.AddRange(vertexes);
             colors.AddRange(colorer);

@@ -107,7 +107,7 @@ namespace PolyArtbook {
           {
             switch (result)
             {
-              case "SHOW_VIDEO":
+              case OpenPremiumContentDialog.RES_SHOW_VIDEO:
               {
                 // A picture that was never opened has no saved state, so one is created before it
                 // is marked unlocked.
@@ -127,7 +127,7 @@ namespace PolyArtbook {
 
               // This path opens painting without setting Unlocked, so the saved lock stays as it
               // was.
-              case "SHOW_SUBSCRIPTION_DIALOG":
+              case OpenPremiumContentDialog.RES_SHOW_SUBSCRIPTION_DIALOG:
               {
                 SwitchToGameplay();
                 break;
@@ -157,7 +157,7 @@ namespace PolyArtbook {
         SocialDialog.Show(_data.ArtworkData.SocialLink, (dialog, result) =>
         {
           // Any result other than "POSITIVE" leaves the lock in place.
-          if (result == "POSITIVE")
+          if (result == SocialDialog.RES_POSITIVE)
           {
             if (_data.MeshStateData == null)
             {

@@ -129,7 +129,7 @@ namespace PolyArtbook
 
 			MessageDialog.Show(data, (sender, res) =>
 			{
-				if (res == "POSITIVE")
+				if (res == MessageDialog.RES_POSITIVE)
 				{
 					Close(RES_REPLAY);
 				}

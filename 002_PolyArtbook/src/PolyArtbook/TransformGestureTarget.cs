@@ -36,8 +36,8 @@ namespace PolyArtbook
                     case Gesture.GestureState.Changed:
                         _prevDetlaPos = Touch.DeltaPosition; // Save velocity
 
-                        var s_ = new Vector2(1, 4f);
-                        var s = Mathf.Clamp(transform.localScale.x * Touch.DeltaScale, s_.x, s_.y);
+                        var scaleLimits = new Vector2(1, Puzzle.MAX_SCALE);
+                        var s = Mathf.Clamp(transform.localScale.x * Touch.DeltaScale, scaleLimits.x, scaleLimits.y);
 
                         transform.localScale = new Vector3(s, s, 1f);
                         transform.localPosition += Touch.DeltaPosition;

@@ -71,7 +71,7 @@ namespace PolyArtbook
             finger.transform.StopAllTweens();
             finger.View.StopAllTweens();
 
-            finger.View.RunTween(new ColorTo(new Color(1, 1, 1, 0), time, ColorChannels.RGBA));
+            finger.View.RunTween(new ColorTo(Palette.Transparent, time, ColorChannels.RGBA));
         }
 
         private void FingerMotion(TutorialFinger finger, Vector3 startPosition, Vector3 finalPosition, Space space = Space.Self, float optionalDelay = 0)
@@ -101,7 +101,7 @@ namespace PolyArtbook
                     new Delay(0.5f),
                     new ColorTo(Color.white, 0.5f, ColorChannels.RGBA),
                     new Delay(1.75f + optionalDelay),
-                    new ColorTo(new Color(1, 1, 1, 0), 0.25f, ColorChannels.RGBA),
+                    new ColorTo(Palette.Transparent, 0.25f, ColorChannels.RGBA),
                     new Delay(0.25f))));
         }
 

@@ -117,7 +117,7 @@ namespace Hive.Geometry
             _haveNumbers = true;
             _fontManager.AddNumberData(
                 ref _vertices, ref _colors, ref _uvs, ref _triangles, ref _normals,
-                center, 0, number, fontSize, color, scale: 0.3f);
+                center, 0, number, fontSize, color, scale: NumbersFontManager.FONT_SIZE_GF);
         }
 
         public Mesh BuildMesh()
