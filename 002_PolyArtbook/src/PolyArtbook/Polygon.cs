@@ -265,13 +265,13 @@ namespace PolyArtbook
             return mesh;
         }
 
-        public void PlanShiningIfNeed(float f)
+        public void PlanShiningIfNeed(float delay)
         {
             if (_appearingDelay < float.MaxValue)
             {
                 return;
             }
-            _appearingDelay = f;
+            _appearingDelay = delay;
             _blinked = false;
         }
 

@@ -55,11 +55,11 @@ namespace PolyArtbook
             _meshFilter.sharedMesh = mesh;
         }
 
-        public static PolygonGlare Create(Transform parent, Polygon Polygon, Vector2 targetPosition)
+        public static PolygonGlare Create(Transform parent, Polygon polygon, Vector2 targetPosition)
         {
             var obj = Instantiate(Resources.Load<PolygonGlare>("Prefabs/Gameplay/PolygonGlare"), parent);
             obj.transform.position = (Vector3)targetPosition + Vector3.back;
-            obj.AddMesh(Polygon.Mesh);
+            obj.AddMesh(polygon.Mesh);
             return obj;
         }
     }

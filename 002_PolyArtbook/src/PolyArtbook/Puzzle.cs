@@ -132,7 +132,7 @@ namespace PolyArtbook
             var colors = new List<Color>(_mesh.colors);
             var uv = new List<Vector2>(_mesh.uv);
 
-            var i = triangles.Count;
+            var indexCount = triangles.Count;
 
             var polygonsCount = 0;
 
@@ -180,7 +180,7 @@ namespace PolyArtbook
                 });
             }
             
-            var polygonsData = new PolygonData[i/3];
+            var polygonsData = new PolygonData[indexCount/3];
             var wireframeMeshBuilder = new WireframeMeshBuilder(fontManager, vertices.Count);
             wireframeMeshBuilder.Color = color == null ? Palette.WireframeColor : color.Value;
             ForEachPolygon(vertices, normals, delegate (List<Vector3> v, int index) {
